@@ -1,0 +1,10 @@
+using Control;
+using UnityEngine;
+
+    /// <summary>
+    /// Empty component with no behaviour.
+    /// </summary>
+    public class GameCamera : MonoBehaviour
+    {
+
+    }

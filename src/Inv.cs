@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no behaviour; adding the component changes nothing.
+/// </summary>
+public class Inv : MonoBehaviour
+{
+
+    void Start () {
+	    
+	}
+
+	void Update () {
+	}
+}
