@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GALMEZA.Patterns.Base;
+using GameItems;
 using UnityEngine;
 
 /// <summary>

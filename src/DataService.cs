@@ -181,6 +181,8 @@ public class DataService {
     /// The constructor makes sure the base file is in place before opening a connection. The path
     /// it logs is the file the connection actually uses.
     /// </summary>
+    public DataService(string DatabaseName) : this(DatabaseName, "") { }
+
     public DataService(string DatabaseName, string ID){
         dbPath = SetDataBasePath(DatabaseName);
         // ID is appended straight onto the file path with no separator, so each ID opens its own

@@ -130,6 +130,20 @@ public class InventoryDB : MonoBehaviour
             TempSlot.GetComponent<BaseSlot>().InitializeSlot(record.id, record.count);
 		}
 	}
+    /// <summary>
+    /// Lists the craftable items of the filter's type (0 = all) whose workbench bit is set.
+    /// </summary>
+    public void CreatingCraftSlots<T>(Transform parent, DataService dts, GameObject prefab, ItemTypes filter, byte[] workbenches) where T : BaseSlot
+    {
+        RemovingSlots(parent);
+        foreach (var record in craftTable)
+        {
+            if (workbenches[record.workbench] == 0 || (filter != 0 && !DataService.GetItemData(record.id).CompareItemType(filter)))
+                continue;
+            TempSlot = SmartPool.Instance.Spawn(prefab, parent, Vector3.one);
+            TempSlot.GetComponent<T>().InitializeSlot(record.id, 1);
+        }
+    }
     public void CreatingSlots<T>(int itemTypeFilter) where T : BaseSlot
     {
         

@@ -12,15 +12,12 @@ namespace GameItems
     /// Contract for inventory items: id, type, resource name, count and conversion to an inventory
     /// record.
     /// </summary>
-    interface Item
+    public class Item
     {
-        int id { get; set; }
-        AllItems _typeItem { get; set; }
-        string nameRes { get; set; }
-
-        int count { get; set; }
-
-        InventoryDB_Record GetRecord();
+        public int id { get; set; }
+        public string name { get; set; }
+        public int count { get; set; }
+        public float rate { get; set; }
     }
 
 }

@@ -144,7 +144,7 @@ namespace GameItems
 						lastSlotID = itemID;
 						InventoryDB.instance.RemovingSlots (recepieRoot, true);
 			
-						craftTime = GameItems.DataService.GetItemData (lastSlotID).craftTime;
+						craftTime = DataService.GetItemData (lastSlotID).craftTime;
 			
 						craftTimeText.text = "Time: " + craftTime.ToString ();
 		
@@ -171,7 +171,7 @@ namespace GameItems
 
 				public static bool ChechCraftIngridients (int id, DataService dts, int multi)
 				{
-						ItemData item = GameItems.DataService.GetItemData (id);
+						ItemData item = DataService.GetItemData (id);
 						// With a pot nearby, its temperature must reach the item's craftTime
 						// before the craft is allowed.
 						if (InventoryDB.instance.nearestPot && InventoryDB.instance.nearestPot.temperature < item.craftTime) {
