@@ -111,6 +111,8 @@ namespace UnityEngine
     public class Physics
     {
         public static Vector3 gravity { get { return default(Vector3); } set { } }
+        // Called by the frame loop once per fixed step: rigidbodies, trigger messages.
+        internal static void Simulate() { }
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { hitInfo = default(RaycastHit); return false; }
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { hitInfo = default(RaycastHit); return false; }
         public static bool Raycast(Ray ray, float maxDistance) { return false; }
