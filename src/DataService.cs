@@ -149,6 +149,22 @@ public class DataService {
 	    {AllItems.Mailbox, new ItemData() {itemType = new ItemTypes[]{ItemTypes.Constructions}, craftTime = 15 }},
 	    {AllItems.Tractor, new ItemData() {itemType = new ItemTypes[]{ItemTypes.Constructions}, craftTime = 15 }},
 	    {AllItems.Torch_On,  new ItemData() {itemType = new ItemTypes[]{ItemTypes.Constructions}, craftTime = 1}},
+	    //BASIC ITEMS
+	    {AllItems.SharpStone, new ItemData() {itemType = new ItemTypes[]{ItemTypes.Weapon,ItemTypes.Craft},hand = EquipHand.Right, craftTime = 5f, equip = EquipReference.Weapon, damageScores = 5, attackRange = 1, damageType = DamageType.Tree, attackType = WeaponType.Melee }},
+	    {AllItems.Axe, new ItemData() {itemType = new ItemTypes[]{ItemTypes.Weapon,ItemTypes.Craft},hand = EquipHand.Right, craftTime = 10f, equip = EquipReference.Weapon, damageScores = 12, attackRange = 2, damageType = DamageType.Tree, attackType = WeaponType.Melee }},
+	    {AllItems.PrimalStick, new ItemData() {itemType = new ItemTypes[]{ItemTypes.Weapon,ItemTypes.Craft},hand = EquipHand.Right, craftTime = 5f, equip = EquipReference.Weapon, damageScores = 8, attackRange = 2, damageType = DamageType.Animal, attackType = WeaponType.Melee }},
+	    {AllItems.Bucket, new ItemData() {itemType = new ItemTypes[]{ItemTypes.Weapon},hand = EquipHand.Right, equip = EquipReference.Weapon, damageType = DamageType.Null, attackType = WeaponType.Null }},
+	    {AllItems.Fishhook, new ItemData() {itemType = new ItemTypes[]{ItemTypes.Craft}, craftTime = 5 }},
+	    {AllItems.MakeshiftWoodenArrows, new ItemData() {itemType = new ItemTypes[]{ItemTypes.Craft}, craftTime = 5, damageScores = 10 }},
+	    {AllItems.Stone, new ItemData() {itemType = new ItemTypes[]{ItemTypes.Craft} }},
+	    {AllItems.Wood, new ItemData() {itemType = new ItemTypes[]{ItemTypes.Craft} }},
+	    {AllItems.Tree, new ItemData() {itemType = new ItemTypes[]{ItemTypes.Craft} }},
+	    {AllItems.Water, new ItemData() {itemType = new ItemTypes[]{ItemTypes.Craft} }},
+	    {AllItems.Banana, new ItemData() {itemType = new ItemTypes[]{ItemTypes.Consumable}, eatScores = 100, waterScores = 20 }},
+	    {AllItems.Meat, new ItemData() {itemType = new ItemTypes[]{ItemTypes.Consumable}, eatScores = 50 }},
+	    {AllItems.RoastedMeat, new ItemData() {itemType = new ItemTypes[]{ItemTypes.Consumable}, craftTime = 15, eatScores = 300, healthScores = 30 }},
+	    {AllItems.FreshWater, new ItemData() {itemType = new ItemTypes[]{ItemTypes.Consumable}, craftTime = 10, waterScores = (int)(PlayerStats.maxWater / 3) }},
+	    {AllItems.Tent, new ItemData() {itemType = new ItemTypes[]{ItemTypes.Constructions}, craftTime = 15 }},
     };
 
     public string dbPath{get;private set;}

@@ -71,7 +71,7 @@ public class PlayerAttack : MonoBehaviour {
 
     private bool isFishing = false;
 
-    private SimpleGameFire _fire;
+    private GameFire _fire;
     private IEnumerator _burn;
 
     public static PlayerAttack instance {
@@ -379,7 +379,7 @@ public class PlayerAttack : MonoBehaviour {
     /// Toggles the flame; Burning wears the torch by elapsed seconds while it is lit and equipped.
     /// </summary>
     IEnumerator Torch() {
-        _fire = EquipSystem.Instance.db_item.GetComponent<SimpleGameFire>();
+        _fire = EquipSystem.Instance.db_item.GetComponent<GameFire>();
         _fire.SetFire(!_fire.IsFire());
         if (this._burn == null) {
             if (_fire.IsFire()) {

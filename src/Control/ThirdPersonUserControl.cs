@@ -166,7 +166,7 @@ namespace Control
                 RaycastHit[] collidersHit = Physics.SphereCastAll(camTrans.position, 10f, camTrans.forward, 10f, -1, QueryTriggerInteraction.Ignore);                
                 foreach (RaycastHit hit in collidersHit)
                 {
-                    CreepController c = hit.transform.GetComponentInParent<CreepController>();
+                    AI.SmartAI c = hit.transform.GetComponentInParent<AI.SmartAI>();
                     if (!c)
                         continue;
                     if (!targets.Contains(c.transform))
@@ -177,7 +177,7 @@ namespace Control
                 // Destroyed transforms go first, because the next filter dereferences them.
                 targets = targets.Where(x => { return x != null; }).ToList();
                 // Keeps live, active creeps within 40 units of the camera parent.
-                targets = targets.Where(x => { return x.GetComponentInParent<CreepController>().GetHpPersents() > 0 && x.gameObject.activeInHierarchy && (x.position - camTrans.position).magnitude < 40; }).ToList();
+                targets = targets.Where(x => { return x.GetComponentInParent<AI.SmartAI>().GetHpPersents() > 0 && x.gameObject.activeInHierarchy && (x.position - camTrans.position).magnitude < 40; }).ToList();
                 if (targets.Count == 0)
                 {
                     // The lock ends once no target is left.
