@@ -8,7 +8,7 @@ public class LevelLoader : MonoBehaviour
 
     public void SetLow(bool state)
     {
-        StartLevelLoading.forceLow = state;
+        LocationLoader.forceLow = state;
     }
 
     public void SetCreativ(bool state)

@@ -112,7 +112,7 @@ public class MySingleton : MonoBehaviour {
 		
 		// systemMemorySize is in megabytes, so devices under 600 MB are forced to low quality.
 		if (SystemInfo.systemMemorySize < 600) {
-			StartLevelLoading.forceLow = true;
+			LocationLoader.forceLow = true;
 			googleAnalytics.SendEvent("SettinsCore", "forceLow = true", "SystemInfo.systemMemorySize < 1000", 1);
 			
 		}

@@ -1,0 +1,3 @@
+namespace GALMEZA.Patterns {
+    public delegate void BoolHandler(bool state);
+}
