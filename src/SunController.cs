@@ -46,7 +46,6 @@ public class SunController : MonoBehaviour
         if (hour >= 24f)
         {
             hour -= 24f;
-            day++;
             EventManager.Instance.NextDay();
         }
     }
