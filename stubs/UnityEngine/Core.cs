@@ -1,191 +1,181 @@
-// Stand-in for the Unity engine core: objects, components, transforms, script life, time, scenes, assets, prefs, WWW.
+// Stand-in for the Unity engine core: Object (fake null, Instantiate, Destroy, Find), GameObject, Component,
+// Behaviour, and the script attributes.
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 namespace UnityEngine
 {
     public class Object
     {
-        public string name { get { return null; } set { } }
-        public static void Destroy(Object obj) { }
-        public static void DontDestroyOnLoad(Object target) { }
-        public static T FindObjectOfType<T>() where T : Object { return null; }
-        public static Object FindObjectOfType(Type type) { return null; }
-        public static T[] FindObjectsOfType<T>() where T : Object { return null; }
-        public static Object Instantiate(Object original) { return null; }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return null; }
-        public static T Instantiate<T>(T original) where T : Object { return null; }
-        public static implicit operator bool(Object exists) { return false; }
-        public static bool operator ==(Object x, Object y) { return false; }
-        public static bool operator !=(Object x, Object y) { return false; }
-        public override bool Equals(object o) { return false; }
-        public override int GetHashCode() { return 0; }
+        string objName;
+        internal bool destroyed;
+
+        public string name
+        {
+            get { var c = this as Component; return c != null && c.go != null ? c.go.name : objName; }
+            set { var c = this as Component; if (c != null && c.go != null) c.go.name = value; else objName = value; }
+        }
+
+        /// <summary>Destroyed at the end of the frame.</summary>
+        public static void Destroy(Object obj)
+        {
+            if (obj != null && !(obj is Transform)) Engine.destroyQueue.Add(obj);
+        }
+        public static void DontDestroyOnLoad(Object target)
+        {
+            GameObject go = target as GameObject ?? (target as Component)?.go;
+            if (go != null) go.transform.root.gameObject.scene = Engine.keep;
+        }
+        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
+        public static Object FindObjectOfType(Type type) { return Engine.Live(type).FirstOrDefault(); }
+        public static T[] FindObjectsOfType<T>() where T : Object { return Engine.Live(typeof(T)).Cast<T>().ToArray(); }
+        public static Object Instantiate(Object original) { return Clone.Instantiate(original, null, default(Quaternion)); }
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone.Instantiate(original, position, rotation); }
+        public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
+
+        // Unity's comparison: a destroyed object equals null.
+        static bool Dead(Object o) { return (object)o == null || o.destroyed; }
+        public static implicit operator bool(Object exists) { return !Dead(exists); }
+        public static bool operator ==(Object x, Object y) { return Dead(x) || Dead(y) ? Dead(x) && Dead(y) : ReferenceEquals(x, y); }
+        public static bool operator !=(Object x, Object y) { return !(x == y); }
+        public override bool Equals(object o) { return (o == null || o is Object) && this == (Object)o; }
+        public override int GetHashCode() { return base.GetHashCode(); }
+        public override string ToString() { return name + " (" + GetType().FullName + ")"; }
     }
+
     public class Component : Object
     {
-        public Transform transform { get { return null; } }
-        public GameObject gameObject { get { return null; } }
-        public string tag { get { return null; } set { } }
-        public T GetComponent<T>() { return default(T); }
-        public T GetComponentInChildren<T>() { return default(T); }
-        public T GetComponentInParent<T>() { return default(T); }
-        public T[] GetComponents<T>() { return null; }
-        public T[] GetComponentsInChildren<T>() { return null; }
-        public T[] GetComponentsInParent<T>() { return null; }
-        public bool CompareTag(string tag) { return false; }
+        internal GameObject go;
+        internal bool awoken, active, started; // Awake sent; OnEnable sent and not yet OnDisable; Start sent
+
+        public Transform transform { get { return go.transform; } }
+        public GameObject gameObject { get { return go; } }
+        public string tag { get { return go.tag; } set { go.tag = value; } }
+        public T GetComponent<T>() { return go.GetComponent<T>(); }
+        public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
+        public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
+        public T[] GetComponents<T>() { return go.components.OfType<T>().ToArray(); }
+        public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
+        public T[] GetComponentsInParent<T>() { return GameObject.Up(go).OfType<T>().ToArray(); }
+        public bool CompareTag(string tag) { return go.tag == tag; }
     }
-    public class Behaviour : Component { public bool enabled { get { return false; } set { } } }
-    public class MonoBehaviour : Behaviour
+
+    public class Behaviour : Component
     {
-        public Coroutine StartCoroutine(IEnumerator routine) { return null; }
-        public void StopCoroutine(IEnumerator routine) { }
-        public void Invoke(string methodName, float time) { }
+        bool on = true;
+        public bool enabled
+        {
+            get { return on; }
+            set { if (on != value) { on = value; Engine.Sync(this); } }
+        }
     }
+
     public sealed class GameObject : Object
     {
-        public GameObject() { }
-        public GameObject(string name) { }
-        public Transform transform { get { return null; } }
+        internal readonly List<Component> components = new List<Component>();
+        internal Transform tr;
+        internal bool self = true, asset;
+        internal SceneData scene;
+
+        public GameObject() : this("New Game Object") { }
+        public GameObject(string name) : this(name, false) { }
+        internal GameObject(string name, bool rect)
+        {
+            this.name = name;
+            scene = Engine.building ?? Engine.active;
+            Engine.objects.Add(this);
+            Attach(rect ? new RectTransform() : new Transform());
+        }
+
+        public Transform transform { get { return tr; } }
         public GameObject gameObject { get { return this; } }
-        public int layer { get { return 0; } set { } }
-        public bool activeSelf { get { return false; } }
-        public bool activeInHierarchy { get { return false; } }
-        public bool isStatic { get { return false; } set { } }
-        public void SetActive(bool value) { }
-        public T GetComponent<T>() { return default(T); }
-        public T GetComponentInChildren<T>() { return default(T); }
-        public T GetComponentInParent<T>() { return default(T); }
-        public T[] GetComponentsInChildren<T>() { return null; }
-        public T AddComponent<T>() where T : Component { return null; }
-        public static GameObject FindGameObjectWithTag(string tag) { return null; }
+        public string tag { get; set; } = "Untagged";
+        public int layer { get; set; }
+        public bool activeSelf { get { return self; } }
+        public bool activeInHierarchy { get { return self && !destroyed && (tr.parent == null || tr.parent.go.activeInHierarchy); } }
+        public bool isStatic { get; set; }
+        internal bool isAsset { get { return tr.root.go.asset; } }
+
+        public void SetActive(bool value)
+        {
+            if (self == value) return;
+            self = value;
+            Engine.SyncTree(this);
+        }
+
+        internal void Attach(Component c)
+        {
+            c.go = this;
+            if (c is Transform t) tr = t;
+            components.Add(c);
+            Engine.components.Add(c);
+        }
+
+        public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+        internal Component AddComponent(Type type)
+        {
+            if (typeof(Transform).IsAssignableFrom(type)) return tr is RectTransform || type == typeof(Transform) ? tr : tr.MakeRect();
+            foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
+                if (!components.Any(r.type.IsInstanceOfType)) AddComponent(r.type);
+            var c = (Component)Activator.CreateInstance(type, true);
+            Attach(c);
+            Engine.Sync(c);
+            return c;
+        }
+
+        // Components of this object and its active children (depth first), as Unity's *InChildren.
+        internal static IEnumerable<Component> Down(GameObject g)
+        {
+            if (!g.activeInHierarchy) yield break;
+            foreach (var c in g.components.ToArray()) yield return c;
+            foreach (var t in g.tr.children.ToArray())
+                foreach (var c in Down(t.go)) yield return c;
+        }
+        // Components of this object and its parents, active objects only, as Unity's *InParent.
+        internal static IEnumerable<Component> Up(GameObject g)
+        {
+            for (; g != null; g = g.tr.parent?.go)
+                if (g.activeInHierarchy)
+                    foreach (var c in g.components.ToArray()) yield return c;
+        }
+        static T First<T>(IEnumerable<Component> list)
+        {
+            foreach (var c in list) if (c is T t) return t;
+            return default(T);
+        }
+
+        public T GetComponent<T>() { return First<T>(components); }
+        public T GetComponentInChildren<T>() { return First<T>(Down(this)); }
+        public T GetComponentInParent<T>() { return First<T>(Up(this)); }
+        public T[] GetComponentsInChildren<T>() { return Down(this).OfType<T>().ToArray(); }
+
+        /// <summary>Calls the method on every script of this object, if the object is active.</summary>
+        public void SendMessage(string methodName, object value = null)
+        {
+            if (!activeInHierarchy || isAsset) return;
+            foreach (var c in components.ToArray()) Engine.Send(c, methodName, value);
+        }
+
+        /// <summary>The first active object with that name, or with that path ("Root/Child").</summary>
+        public static GameObject Find(string name)
+        {
+            int slash = name.IndexOf('/');
+            foreach (var g in Engine.Live(typeof(GameObject)).Cast<GameObject>())
+            {
+                if (slash < 0) { if (g.name == name) return g; continue; }
+                if (g.tr.parent != null || g.name != name.Substring(0, slash)) continue;
+                Transform t = g.tr.Find(name.Substring(slash + 1));
+                if (t != null && t.go.activeInHierarchy) return t.go;
+            }
+            return null;
+        }
+        public static GameObject FindGameObjectWithTag(string tag)
+        {
+            return Engine.Live(typeof(GameObject)).Cast<GameObject>().FirstOrDefault(g => g.tag == tag);
+        }
     }
-    public class Transform : Component, IEnumerable
-    {
-        public Vector3 position { get; set; }
-        public Vector3 localPosition { get; set; }
-        public Quaternion rotation { get; set; }
-        public Quaternion localRotation { get; set; }
-        public Vector3 eulerAngles { get; set; }
-        public Vector3 localEulerAngles { get; set; }
-        public Vector3 localScale { get; set; }
-        public Vector3 lossyScale { get { return default(Vector3); } }
-        public Vector3 forward { get; set; }
-        public Vector3 up { get; set; }
-        public Vector3 right { get; set; }
-        public Transform parent { get; set; }
-        public Transform root { get { return null; } }
-        public int childCount { get { return 0; } }
-        public void SetParent(Transform parent) { }
-        public Transform GetChild(int index) { return null; }
-        public int GetSiblingIndex() { return 0; }
-        public void SetSiblingIndex(int index) { }
-        public void Rotate(float xAngle, float yAngle, float zAngle) { }
-        public void Translate(float x, float y, float z) { }
-        public void LookAt(Transform target) { }
-        public void LookAt(Vector3 worldPosition) { }
-        public Vector3 TransformPoint(Vector3 position) { return position; }
-        public Vector3 TransformDirection(Vector3 direction) { return direction; }
-        public Vector3 InverseTransformDirection(Vector3 direction) { return direction; }
-        public IEnumerator GetEnumerator() { return null; }
-    }
-    public sealed class RectTransform : Transform
-    {
-        public Vector2 anchoredPosition { get; set; }
-        public Vector2 sizeDelta { get; set; }
-    }
-    public class Time
-    {
-        public static float deltaTime { get { return 0; } }
-        public static float fixedDeltaTime { get { return 0; } set { } }
-        public static float unscaledDeltaTime { get { return 0; } }
-        public static float realtimeSinceStartup { get { return 0; } }
-        public static float time { get { return 0; } }
-        public static float timeScale { get { return 0; } set { } }
-        public static float timeSinceLevelLoad { get { return 0; } }
-    }
-    public class Debug
-    {
-        public static void Log(object message) { }
-        public static void LogError(object message) { }
-        public static void LogWarning(object message) { }
-        public static void LogWarningFormat(string format, params object[] args) { }
-        public static void DrawLine(Vector3 start, Vector3 end) { }
-    }
-    public sealed class Resources
-    {
-        public static Object Load(string path) { return null; }
-        public static T[] LoadAll<T>(string path) where T : Object { return null; }
-        public static AsyncOperation UnloadUnusedAssets() { return null; }
-    }
-    public class AsyncOperation : YieldInstruction { public bool isDone { get { return false; } } }
-    public class YieldInstruction { }
-    public sealed class Coroutine : YieldInstruction { }
-    public sealed class WaitForSeconds : YieldInstruction { public WaitForSeconds(float seconds) { } }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public void Reset() { }
-    }
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        public WaitForSecondsRealtime(float time) { }
-        public override bool keepWaiting { get { return false; } }
-    }
-    public sealed class Application
-    {
-        public static string persistentDataPath { get { return null; } }
-        public static string dataPath { get { return null; } }
-        public static string streamingAssetsPath { get { return null; } }
-        public static string loadedLevelName { get { return null; } }
-        public static string bundleIdentifier { get { return null; } }
-        public static void LoadLevel(string name) { }
-        public static void LoadLevelAdditive(string name) { }
-        public static AsyncOperation LoadLevelAdditiveAsync(string levelName) { return null; }
-        public static void OpenURL(string url) { }
-        public static void Quit() { }
-    }
-    public sealed class PlayerPrefs
-    {
-        public static bool HasKey(string key) { return false; }
-        public static int GetInt(string key) { return 0; }
-        public static void SetInt(string key, int value) { }
-        public static string GetString(string key) { return null; }
-        public static void SetString(string key, string value) { }
-        public static void SetFloat(string key, float value) { }
-    }
-    public sealed class SystemInfo { public static int systemMemorySize { get { return 0; } } }
-    public sealed class QualitySettings : Object { public static void SetQualityLevel(int index) { } }
-    public sealed class Caching
-    {
-        public static bool ready { get { return false; } }
-        public static bool CleanCache() { return false; }
-    }
-    public static class JsonUtility
-    {
-        public static string ToJson(object obj) { return null; }
-        public static T FromJson<T>(string json) { return default(T); }
-    }
-    public sealed class WWW : IDisposable
-    {
-        public WWW(string url) { }
-        public static WWW LoadFromCacheOrDownload(string url, int version) { return null; }
-        public bool isDone { get { return false; } }
-        public float progress { get { return 0; } }
-        public string error { get { return null; } }
-        public string text { get { return null; } }
-        public byte[] bytes { get { return null; } }
-        public AssetBundle assetBundle { get { return null; } }
-        public void Dispose() { }
-    }
-    public sealed class AssetBundle : Object
-    {
-        public AssetBundleRequest LoadAssetAsync(string name, Type type) { return null; }
-    }
-    public sealed class AssetBundleRequest : AsyncOperation { public Object asset { get { return null; } } }
-    public sealed class AssetBundleManifest : Object { }
+
     public class PropertyAttribute : Attribute { }
     public sealed class SerializeField : Attribute { }
     public class HeaderAttribute : PropertyAttribute { public HeaderAttribute(string header) { } }
@@ -193,7 +183,12 @@ namespace UnityEngine
     public class TooltipAttribute : PropertyAttribute { public TooltipAttribute(string tooltip) { } }
     public class SpaceAttribute : PropertyAttribute { public SpaceAttribute(float height) { } }
     public sealed class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public sealed class RequireComponent : Attribute { public RequireComponent(Type requiredComponent) { } }
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public sealed class RequireComponent : Attribute
+    {
+        internal readonly Type type;
+        public RequireComponent(Type requiredComponent) { type = requiredComponent; }
+    }
     public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
 }
 namespace UnityEngine.Rendering
@@ -204,21 +199,4 @@ namespace UnityEngine.Rendering
 namespace UnityEngine.Events
 {
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-}
-namespace UnityEngine.SceneManagement
-{
-    public struct Scene
-    {
-        public string name { get { return null; } }
-        public bool isLoaded { get { return false; } }
-    }
-    public enum LoadSceneMode { Single = 0, Additive = 1 }
-    public class SceneManager
-    {
-        public static int sceneCount { get { return 0; } }
-        public static event UnityEngine.Events.UnityAction<Scene, LoadSceneMode> sceneLoaded;
-        public static Scene GetSceneByName(string name) { return default(Scene); }
-        public static void LoadScene(string sceneName, LoadSceneMode mode) { }
-        public static bool UnloadScene(string sceneName) { return false; }
-    }
 }
