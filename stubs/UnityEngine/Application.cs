@@ -16,7 +16,7 @@ namespace UnityEngine
         public static string streamingAssetsPath { get; set; } = Path.GetFullPath(Path.Combine("Assets", "StreamingAssets"));
         public static string bundleIdentifier { get; set; } = "com.renreZa.sitf";
         /// <summary>The active scene: the last one loaded as Single.</summary>
-        public static string loadedLevelName { get { return Engine.active?.name; } }
+        public static string loadedLevelName { get { return Engine.active?.name ?? ""; } }
         public static void LoadLevel(string name) { Engine.RequestLoad(name, LoadSceneMode.Single); }
         public static void LoadLevelAdditive(string name) { Engine.RequestLoad(name, LoadSceneMode.Additive); }
         public static AsyncOperation LoadLevelAdditiveAsync(string levelName) { return Engine.RequestLoad(levelName, LoadSceneMode.Additive); }

@@ -33,6 +33,14 @@ namespace UnityEngine
                 && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && Serializable(f.FieldType));
         }
 
+        // Constructed normally (field initialisers run); a class with no parameterless constructor is left
+        // unconstructed, as Unity does.
+        internal static object New(Type t)
+        {
+            return t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+                ? Activator.CreateInstance(t, true) : RuntimeHelpers.GetUninitializedObject(t);
+        }
+
         internal static Object Instantiate(Object original, Vector3? position, Quaternion rotation)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
@@ -41,19 +49,22 @@ namespace UnityEngine
             {
                 var copy = (Object)RuntimeHelpers.GetUninitializedObject(original.GetType());
                 CopyFields(original, copy, typeof(Object), new Dictionary<object, object>(ReferenceEqualityComparer.Instance));
-                copy.name = original.name;
+                copy.name = original.name + "(Clone)";
                 return copy;
             }
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
-            GameObject clone = null;
-            Engine.Held(() =>
+            Engine.hold++;
+            GameObject clone;
+            try
             {
                 clone = CopyTree(source, null, map);
                 clone.name = source.name + "(Clone)";
                 foreach (var pair in map.ToArray())
                     if (pair.Key is Component c) CopyComponent(c, (Component)pair.Value, map);
                 if (position.HasValue) { clone.tr.position = position.Value; clone.tr.rotation = rotation; }
-            });
+            }
+            finally { Engine.hold--; }
+            if (Engine.hold == 0) Engine.SyncTree(clone);
             return (Object)map[original];
         }
 
@@ -65,7 +76,7 @@ namespace UnityEngine
             map[g.tr] = n.tr;
             if (parent != null) n.tr.SetParent(parent, false);
             foreach (var c in g.components)
-                if (!(c is Transform)) { var copy = (Component)Activator.CreateInstance(c.GetType(), true); n.Attach(copy); map[c] = copy; }
+                if (!(c is Transform)) { var copy = (Component)New(c.GetType()); n.Attach(copy); map[c] = copy; }
             foreach (var t in g.tr.children) CopyTree(t.go, n.tr, map);
             return n;
         }
@@ -119,7 +130,7 @@ namespace UnityEngine
             }
             if (t.Assembly == engine || !state && Serializable(t) && !(v is IEnumerable))
             {
-                object n = t.GetConstructor(Type.EmptyTypes) != null ? Activator.CreateInstance(t) : RuntimeHelpers.GetUninitializedObject(t);
+                object n = New(t);
                 map[v] = n;
                 CopyFields(v, n, typeof(object), map);
                 return n;

@@ -118,7 +118,7 @@ namespace UnityEngine
             if (typeof(Transform).IsAssignableFrom(type)) return tr is RectTransform || type == typeof(Transform) ? tr : tr.MakeRect();
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
                 if (!components.Any(r.type.IsInstanceOfType)) AddComponent(r.type);
-            var c = (Component)Activator.CreateInstance(type, true);
+            var c = (Component)Clone.New(type);
             Attach(c);
             Engine.Sync(c);
             return c;

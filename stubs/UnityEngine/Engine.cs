@@ -38,7 +38,7 @@ namespace UnityEngine
         static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
         static readonly Queue<Tuple<string, LoadSceneMode, AsyncOperation>> pending = new Queue<Tuple<string, LoadSceneMode, AsyncOperation>>();
         static readonly Dictionary<Tuple<Type, string>, MethodInfo> methods = new Dictionary<Tuple<Type, string>, MethodInfo>();
-        static int hold;
+        internal static int hold;
         static double fixedAccum;
 
         /// <summary>A fresh world: every object is gone (silently), no scene loaded, time at 0, prefs re-read.
@@ -182,7 +182,8 @@ namespace UnityEngine
         }
 
         // Brings a component's messages up to date: Awake when its object is first active, then OnEnable/OnDisable
-        // as its object's active state and its own enabled state change. Held back during a scene build and Instantiate.
+        // as its object's active state and its own enabled state change. Held back (hold > 0) during a scene build
+        // and Instantiate, so fields can be set first.
         internal static void Sync(Component c)
         {
             if (hold > 0 || c.destroyed) return;
@@ -211,18 +212,6 @@ namespace UnityEngine
         {
             foreach (var c in g.components.ToArray()) Sync(c);
             foreach (var t in g.tr.children.ToArray()) SyncTree(t.go);
-        }
-
-        // Runs an action with messages held, then sends what is due to every component.
-        internal static void Held(Action build)
-        {
-            hold++;
-            try { build(); }
-            finally
-            {
-                if (--hold == 0)
-                    foreach (var c in components.ToArray()) Sync(c);
-            }
         }
 
         internal static void DestroyNow(Object o)
@@ -277,8 +266,11 @@ namespace UnityEngine
             }
             loaded.Add(scene);
             building = scene;
-            try { Held(() => { try { builders[name](); } finally { building = null; } }); }
+            hold++;
+            try { builders[name](); }
             catch (Exception e) { Debug.LogException(e); }
+            finally { hold--; building = null; }
+            foreach (var c in components.ToArray()) Sync(c);
             op.done = true;
             SceneManager.Loaded(new Scene(name), mode);
             SendMessageToAll("OnLevelWasLoaded", scene.index);
@@ -290,7 +282,7 @@ namespace UnityEngine
             var scene = loaded.FirstOrDefault(s => s.name == name);
             if (scene == null) return false;
             foreach (var g in objects.ToArray())
-                if (g.tr.parent == null && g.scene == scene) DestroyNow(g);
+                if (g.tr.parent == null && !g.asset && g.scene == scene) DestroyNow(g);
             loaded.Remove(scene);
             Sweep();
             return true;

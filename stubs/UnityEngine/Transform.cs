@@ -46,6 +46,7 @@ namespace UnityEngine
         public void SetParent(Transform parent) { SetParent(parent, true); }
         public void SetParent(Transform parent, bool worldPositionStays)
         {
+            if (parent == p) return;
             Vector3 wp = position, ws = lossyScale;
             Quaternion wr = rotation;
             GameObject oldRoot = root.go;
