@@ -265,6 +265,7 @@ namespace UnityEngine
                 Time.levelLoad = Time.time;
             }
             loaded.Add(scene);
+            if (active == null) active = scene;
             building = scene;
             hold++;
             try { builders[name](); }
@@ -284,6 +285,7 @@ namespace UnityEngine
             foreach (var g in objects.ToArray())
                 if (g.tr.parent == null && !g.asset && g.scene == scene) DestroyNow(g);
             loaded.Remove(scene);
+            if (active == scene) active = loaded.FirstOrDefault();
             Sweep();
             return true;
         }
