@@ -154,6 +154,7 @@ using UnityEngine;
         public void SetCameraFar(float far)
         {
             ss.CameraFarPlane = far;
+            if (FPCamera) FPCamera.farClipPlane = far;
         }
 
         /// <summary>

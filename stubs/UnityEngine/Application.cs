@@ -14,7 +14,7 @@ namespace UnityEngine
         public static string persistentDataPath { get; set; } = Path.Combine(Path.GetTempPath(), "game-data");
         public static string dataPath { get; set; } = Path.GetFullPath("Assets");
         public static string streamingAssetsPath { get; set; } = Path.GetFullPath(Path.Combine("Assets", "StreamingAssets"));
-        public static string bundleIdentifier { get; set; } = "com.renreZa.sitf";
+        public static string bundleIdentifier { get; set; } = "";
         /// <summary>The active scene: the last one loaded as Single.</summary>
         public static string loadedLevelName { get { return Engine.active?.name ?? ""; } }
         public static void LoadLevel(string name) { Engine.RequestLoad(name, LoadSceneMode.Single); }

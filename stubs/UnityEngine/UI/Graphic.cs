@@ -23,7 +23,15 @@ namespace UnityEngine.UI
         public int fontSize { get; set; } = 14;
         public bool resizeTextForBestFit { get; set; }
         public int resizeTextMaxSize { get; set; } = 40;
-        public TextGenerator cachedTextGenerator { get { return generator ?? (generator = new TextGenerator()); } }
+        public TextGenerator cachedTextGenerator
+        {
+            get
+            {
+                generator = generator ?? new TextGenerator();
+                generator.fontSizeUsedForBestFit = resizeTextForBestFit ? resizeTextMaxSize : fontSize;
+                return generator;
+            }
+        }
     }
 
     public class Image : MaskableGraphic
