@@ -1,11 +1,13 @@
-// The start: plays the Unity player's part (paths, scenes, frames, input from stdin).
+// The start: plays the Unity player's part (paths, scenes, frames) and reads the user's input from stdin.
 using System;
 
 public static class Program
 {
     public static int Main(string[] args)
     {
-        Console.WriteLine("host: the engine stand-in is not wired yet");
+        GameHost.Boot();
+        string line;
+        while ((line = Console.ReadLine()) != null && GameHost.Command(line)) { }
         return 0;
     }
 }

@@ -91,7 +91,8 @@ namespace UnityEngine
         /// <summary>No cache: downloads like new WWW(url).</summary>
         public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
 
-        public bool isDone { get { return task == null || task.IsCompleted; } }
+        /// <summary>The frame loop runs faster than real time, so the first check waits for the answer.</summary>
+        public bool isDone { get { task?.Wait(); return true; } }
         public float progress { get { return isDone ? 1 : 0; } }
         public string error { get { return isDone ? err : null; } }
         public byte[] bytes { get { return isDone && data != null ? data : new byte[0]; } }
