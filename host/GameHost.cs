@@ -28,6 +28,11 @@ public static class GameHost
         Application.streamingAssetsPath = Path.Combine(Application.dataPath, "StreamingAssets");
         UnityEngine.Random.InitState(1);
         Engine.Reset();
+        // Text data loaded by name at run time (Assets/Resources), as TextAssets under their path without extension.
+        string resources = Path.Combine(Application.dataPath, "Resources");
+        if (Directory.Exists(resources))
+            foreach (var f in Directory.GetFiles(resources, "*", SearchOption.AllDirectories))
+                Resources.Register(Path.ChangeExtension(Path.GetRelativePath(resources, f), null).Replace('\\', '/'), new TextAsset { text = File.ReadAllText(f) });
         Scenes.Register();
     }
 
@@ -96,7 +101,7 @@ public static class GameHost
     /// <summary>The texts and fill amounts of the active UI, per canvas.</summary>
     public static string Screen()
     {
-        var s = new System.Text.StringBuilder();
+        var s = new System.Text.StringBuilder("scenes: " + string.Join(", ", Engine.LoadedScenes) + "\n");
         foreach (var canvas in UnityEngine.Object.FindObjectsOfType<Canvas>())
         {
             s.AppendLine("[" + PathOf(canvas.transform) + "]");

@@ -27,6 +27,7 @@ public static partial class Scenes
     }
 
     static partial void Prefabs();
+    static partial void GamePlayer(Game g);
     static partial void GameItems(Game g);
     static partial void GameWorld(Game g);
     static partial void GameSurvival(Game g);
@@ -91,6 +92,7 @@ public static partial class Scenes
         Kit.Add<SettingsController>(Kit.Obj("SettingsController"), "FPCamera", camera,
             "waterMaterials", new[] { new Material((Shader)null) { name = "WaterLow" }, new Material((Shader)null) { name = "WaterHigh" } });
         g.canvas = Kit.Canvas("PlayerCanvas");
+        GamePlayer(g);
         GameItems(g);
         GameWorld(g);
         GameSurvival(g);

@@ -25,6 +25,8 @@ namespace UnityEngine
         public static float frameTime = 0.02f;
         /// <summary>Set by Application.Quit.</summary>
         public static bool quitRequested;
+        /// <summary>The names of the loaded scenes, in load order.</summary>
+        public static string[] LoadedScenes { get { return loaded.Select(s => s.name).ToArray(); } }
 
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Component> components = new List<Component>();
