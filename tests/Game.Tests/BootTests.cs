@@ -1,0 +1,114 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class BootTests
+{
+    static string Title() { return GameHost.Find("ContentCanvas/Title").GetComponent<UnityEngine.UI.Text>().text; }
+
+    static void Boot()
+    {
+        ContentManager.isStarted = false;
+        ContentManager.conected = true;
+        MySingleton.levelToload = "";
+        Play.Load("ContentManager", 2);
+    }
+
+    [Fact]
+    public void ContentUpdateDownloadsAndStoresTheVersion()
+    {
+        Play.Setup();
+        using (Play.ContentServer()) Boot();
+        Assert.Equal("Version Valid", Title());
+        Assert.Equal(1, PlayerPrefs.GetInt("version"));
+        Assert.True(File.Exists(Application.persistentDataPath + "/globalMap.xml"));
+        Assert.Contains("<Name>Rock</Name>", File.ReadAllText(Application.persistentDataPath + "/ItemSources"));
+        Assert.Contains("MainMenu", Engine.LoadedScenes);
+    }
+
+    [Fact]
+    public void WithoutTheServerTheLocalConfigIsUsed()
+    {
+        Play.Setup();
+        Boot();
+        Assert.Equal("Offline mode", Title());
+        Assert.Contains("MainMenu", Engine.LoadedScenes);
+    }
+
+    [Fact]
+    public void NewGameOpensTheTutorialFirstThenGameSceneWithSaveZero()
+    {
+        Play.Setup();
+        Play.Load("MainMenu");
+        var loads = Play.RecordLoads();
+        GameHost.Command("click NewGame");
+        GameHost.Run(1);
+        Assert.Equal(new[] { "loadingScene", "TutorialEvolve" }, loads);
+
+        Play.Setup("Tutorial");
+        MySingleton.saveID = 3;
+        Play.Load("MainMenu");
+        loads = Play.RecordLoads();
+        GameHost.Command("click NewGame");
+        GameHost.Run(1);
+        Assert.Equal(new[] { "loadingScene", "GameScene", "HighLocation" }, loads);
+        Assert.Equal(0, MySingleton.saveID);
+        Assert.True(MySingleton.isNewGame);
+    }
+
+    [Fact]
+    public void ForcedLowLoadsTheLowLocationWithLowSettings()
+    {
+        Play.Setup("Tutorial");
+        Play.Load("MainMenu");
+        GameHost.Command("toggle Low on");
+        GameHost.Command("click NewGame");
+        GameHost.Run(1);
+        Assert.Contains("LowLocation", Engine.LoadedScenes);
+        Assert.Equal(4, QualitySettings.GetQualityLevel());
+        Assert.Equal(100f, SettingsController.Instance.FPCamera.farClipPlane);
+        LocationLoader.forceLow = false;
+    }
+
+    [Fact]
+    public void SavedSlotShowsItsTimeLoadsAndIsDeleted()
+    {
+        Play.Setup("Tutorial");
+        File.WriteAllText(Application.persistentDataPath + "/SaveSlot0", "SaveTime=14.12.2026 10:00\n");
+        Play.Load("MainMenu");
+        Assert.Equal("14.12.2026 10:00", GameHost.Find("Slot0/SaveTime").GetComponent<UnityEngine.UI.Text>().text);
+        GameHost.Command("click Slot0/Delete");
+        Assert.Null(GameHost.Find("Slot0"));
+        Assert.False(File.Exists(Application.persistentDataPath + "/SaveSlot0"));
+
+        File.WriteAllText(Application.persistentDataPath + "/SaveSlot0", "SaveTime=14.12.2026 11:00\n");
+        Play.Load("MainMenu");
+        GameHost.Command("click Slot0/Load");
+        GameHost.Run(1);
+        Assert.Contains("GameScene", Engine.LoadedScenes);
+        Assert.False(MySingleton.isNewGame);
+    }
+
+    [Fact]
+    public void RateUsShowsFromTheSecondLaunchUntilAnswered()
+    {
+        Play.Setup();
+        Play.Load("MainMenu");
+        Assert.Null(GameHost.Find("RateUs"));
+        Play.Load("MainMenu");
+        Assert.NotNull(GameHost.Find("RateUs"));
+        GameHost.Command("click RateUs/Rate");
+        Play.Load("MainMenu");
+        Assert.Null(GameHost.Find("RateUs"));
+    }
+
+    [Fact]
+    public void ExitQuits()
+    {
+        Play.Setup();
+        Play.Load("MainMenu");
+        Assert.False(GameHost.Command("click Exit"));
+        Assert.True(Engine.quitRequested);
+    }
+}
