@@ -19,6 +19,7 @@ public class Localization : MonoBehaviour
     public Transform transf;
     public bool getTexts;
      public GameObject panel;
+    public Dropdown languageDropdown;
     private void Awake()
     {
         instance = this;
@@ -36,6 +37,9 @@ public class Localization : MonoBehaviour
 
         if (PlayerPrefs.HasKey("Language"))
             SetLocale(PlayerPrefs.GetString("Language"));
+        // The dropdown shows the kept language, so that choosing another one changes its value.
+        if (languageDropdown && PlayerPrefs.HasKey("Language"))
+            languageDropdown.value = languageDropdown.options.FindIndex(o => o.text == PlayerPrefs.GetString("Language"));
     }
 
 

@@ -136,6 +136,8 @@ using UnityEngine;
             QualitySettings.SetQualityLevel(ss.GraphicsQuality);
             SetCameraFar(ss.CameraFarPlane);
             SetFog(true, underWater);
+            var colorCorrection = FPCamera ? FPCamera.GetComponent<UnityStandardAssets.ImageEffects.ColorCorrectionCurves>() : null;
+            if (colorCorrection) colorCorrection.enabled = ss.ColorCorrection;
             if (waterMaterials.Length > 0)
                 GameEvents.EventManager.Instance.SetWaterMaterial(waterMaterials[Mathf.Clamp(ss.WaterQuality, 0, waterMaterials.Length - 1)]);
             GameEvents.EventManager.Instance.SetWaterReflection(ss.WaterReflection);
