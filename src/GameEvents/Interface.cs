@@ -12,12 +12,13 @@ namespace GameItems
     /// Contract for inventory items: id, type, resource name, count and conversion to an inventory
     /// record.
     /// </summary>
+    [System.Serializable]
     public class Item
     {
-        public int id { get; set; }
-        public string name { get; set; }
-        public int count { get; set; }
-        public float rate { get; set; }
+        public int id;
+        public string name;
+        public int count;
+        public float rate;
     }
 
 }
