@@ -68,9 +68,9 @@ public static class GameHost
                 var b = Control<Button>(a[1]);
                 if (b != null && b.interactable) b.onClick.Invoke();
                 break;
-            case "toggle": Control<Toggle>(a[1]).isOn = a[2] == "on"; break;
-            case "slider": Control<Slider>(a[1]).value = F(2); break;
-            case "dropdown": Control<Dropdown>(a[1]).value = (int)F(2); break;
+            case "toggle": var t = Control<Toggle>(a[1]); if (t != null) t.isOn = a[2] == "on"; break;
+            case "slider": var s = Control<Slider>(a[1]); if (s != null) s.value = F(2); break;
+            case "dropdown": var d = Control<Dropdown>(a[1]); if (d != null) d.value = (int)F(2); break;
             case "axis": CnInputManager.SetAxis(a[1], F(2)); break;
             case "button": CnInputManager.SetButton(a[1], a[2] == "down"); break;
             case "tap": UserControl.Instance.OnTap(new Vector2(F(1), F(2))); break;
@@ -107,7 +107,7 @@ public static class GameHost
             s.AppendLine("[" + PathOf(canvas.transform) + "]");
             foreach (var g in canvas.GetComponentsInChildren<Graphic>())
             {
-                if (!g.gameObject.activeInHierarchy) continue;
+                if (!g.gameObject.activeInHierarchy || !g.enabled) continue;
                 if (g is Text t && t.text != "") s.AppendLine("  " + PathOf(t.transform) + ": " + t.text);
                 if (g is Image i) s.AppendLine("  " + PathOf(i.transform) + ": fill " + i.fillAmount.ToString("0.##", CultureInfo.InvariantCulture));
             }
