@@ -25,6 +25,10 @@ public class SaveController : MonoBehaviour
     private GameObject gameOverPanel;
 
     bool isGameScene, isLoadedGame;
+    /// <summary>
+    /// The slot as it was when the scene started, before other scripts' Awake write keys into it.
+    /// </summary>
+    Dictionary<string, string> saved;
 
     public static string GetPath()
     {
@@ -73,7 +77,10 @@ public class SaveController : MonoBehaviour
         isGameScene = Application.loadedLevelName == gameScene;
         isLoadedGame = isGameScene && !MySingleton.isNewGame;
         if (isLoadedGame)
+        {
             InventoryDB.inventoryDB = new DataService(InventoryDB.INVENTORY_DB_KEY, MySingleton.saveID.ToString());
+            saved = ReadSlot(MySingleton.saveID);
+        }
     }
 
     void OnEnable()
@@ -133,7 +140,7 @@ public class SaveController : MonoBehaviour
     /// </summary>
     void Load()
     {
-        var keys = ReadSlot(MySingleton.saveID);
+        var keys = saved;
         string value;
         if (keys.TryGetValue(GameItems.CraftManager.workbanckKey, out value))
             GameItems.CraftManager.instance.enabledWorkbenches |= int.Parse(value);

@@ -236,6 +236,14 @@ namespace UnityEngine
             g.tr.parent?.children.Remove(g.tr);
         }
 
+        // A scene's objects leaving: every script is disabled first, then each object is destroyed, as Unity unloads.
+        static void UnloadAll(List<GameObject> roots)
+        {
+            foreach (var x in roots.SelectMany(Tree).SelectMany(g => g.components).ToList())
+                if (x.active) { x.active = false; Send(x, "OnDisable"); }
+            roots.ForEach(DestroyNow);
+        }
+
         static List<GameObject> Tree(GameObject g)
         {
             var list = new List<GameObject> { g };
@@ -260,8 +268,7 @@ namespace UnityEngine
             var scene = new SceneData { name = name, index = sceneNames.IndexOf(name) };
             if (mode == LoadSceneMode.Single)
             {
-                foreach (var g in objects.ToArray())
-                    if (g.tr.parent == null && !g.asset && g.scene != keep) DestroyNow(g);
+                UnloadAll(objects.Where(g => g.tr.parent == null && !g.asset && g.scene != keep).ToList());
                 loaded.Clear();
                 active = scene;
                 Time.levelLoad = Time.time;
@@ -284,8 +291,7 @@ namespace UnityEngine
         {
             var scene = loaded.FirstOrDefault(s => s.name == name);
             if (scene == null) return false;
-            foreach (var g in objects.ToArray())
-                if (g.tr.parent == null && !g.asset && g.scene == scene) DestroyNow(g);
+            UnloadAll(objects.Where(g => g.tr.parent == null && !g.asset && g.scene == scene).ToList());
             loaded.Remove(scene);
             if (active == scene) active = loaded.FirstOrDefault();
             Sweep();
