@@ -43,10 +43,11 @@ namespace UnityEngine
         internal static int hold;
         static double fixedAccum;
 
-        /// <summary>A fresh world: every object is gone (silently), no scene loaded, time at 0, prefs re-read.
-        /// Registered scenes and Resources stay.</summary>
+        /// <summary>A fresh world: every object is gone (its scripts get OnDisable and OnDestroy, so they leave the static
+        /// events), no scene loaded, time at 0, prefs re-read. Registered scenes and Resources stay.</summary>
         public static void Reset()
         {
+            foreach (var g in objects.ToArray()) if (!g.isAsset && g.tr.parent == null) DestroyNow(g);
             foreach (var g in objects) g.destroyed |= !g.isAsset;
             foreach (var c in components) c.destroyed |= !c.go.isAsset;
             objects.Clear(); components.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear();
