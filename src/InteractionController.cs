@@ -77,6 +77,8 @@ public class InteractionController : MonoBehaviour
     {
         var obj = SmartPool.Instance.Spawn(prefab, position, rot);
 		var dbItem = obj.GetComponentInParent<GameItems.DB_Core>();
+        // A reused copy may still carry a count stacked onto it last time.
+        dbItem.items[0].count = prefab.GetComponentInParent<GameItems.DB_Core>().items[0].count;
         // Compares only the first entry's id; dbItem is read here before the null check further
         // down, so the prefab must carry DB_Core.
         var existItem = itemsToAdd.FirstOrDefault(x => x.items != null && x.items[0].id == dbItem.items[0].id);

@@ -171,7 +171,7 @@ public class InventoryDB : MonoBehaviour
 		int childCount = container.childCount;
 
 		for (int i = 0; i < childCount; i++) {
-			SmartPool.Instance.Despawn(container.GetChild(0).gameObject);
+			SmartPool.Instance.Despawn(container.GetChild(childCount - 1 - i).gameObject);
 		}
 	}
 
