@@ -1,6 +1,6 @@
 // GameScene's item areas: the inventory tab's type filters, the craft tab (CraftManager), the cooking tab
-// (CookingSystem), and in the world ahead of the player's start two pickups, a cooking pot and the lit campfire that
-// warms it; the item prefabs (Items/<AllItems name>) the item jobs spawn and the pickup icons.
+// (CookingSystem), and in the world ahead of the player's start three pickups, a cooking pot and the lit campfire that
+// warms it; the item prefabs (Items/<AllItems name>) the item jobs spawn and the icons of things in reach.
 using System;
 using GameCook;
 using GameItems;
@@ -115,22 +115,25 @@ public static partial class Scenes
     }
 
     /// <summary>
-    /// Items/&lt;name&gt;: each weapon (held in the hand when equipped) and the drops spawned by gathering (picked up by
-    /// themselves); the icons shown over things in reach.
+    /// Items/&lt;name&gt;: each weapon (held in the hand when equipped), the drops spawned by gathering (picked up by
+    /// themselves) and the WorkDesk; the icons shown over things in reach. Those another builder has made are kept.
     /// </summary>
     static void ItemPrefabs()
     {
+        Func<string, GameObject> make = path => Resources.Load(path) == null ? Kit.Prefab(path.Substring(path.IndexOf('/') + 1), path) : null;
         foreach (var item in DataService.bet)
-            if (item.Value.itemType != null && item.Value.CompareItemType(ItemTypes.Weapon) && Resources.Load("Items/" + item.Key) == null)
-                Pickup(Kit.Prefab(item.Key.ToString(), "Items/" + item.Key), false, item.Key, 1);
+            if (item.Value.itemType != null && item.Value.CompareItemType(ItemTypes.Weapon) && make("Items/" + item.Key) is GameObject weapon)
+                Pickup(weapon, false, item.Key, 1);
         foreach (var id in new[] { AllItems.Stone, AllItems.Wood, AllItems.Meat, AllItems.Banana })
-            if (Resources.Load("Items/" + id) == null)
-                Pickup(Kit.Prefab(id.ToString(), "Items/" + id), false, id, 2);
-        var desk = Kit.Prefab("WorkDesk", "Items/WorkDesk");
-        Kit.Add<PlaceItem>(desk, "items", Items(AllItems.WorkDesk, 1), "destroy", new Behaviour[0], "addMeshColider", new GameObject[0], "activate", new GameObject[0]);
-        Kit.Add<GameWorkbench>(desk, "type", Workbench.WorkDesk);
+            if (make("Items/" + id) is GameObject drop)
+                Pickup(drop, false, id, 2);
+        if (make("Items/WorkDesk") is GameObject desk)
+        {
+            Kit.Add<PlaceItem>(desk, "items", Items(AllItems.WorkDesk, 1), "destroy", new Behaviour[0], "addMeshColider", new GameObject[0], "activate", new GameObject[0]);
+            Kit.Add<GameWorkbench>(desk, "type", Workbench.WorkDesk);
+        }
         foreach (var icon in new[] { IconPath.PickUpIcon, IconPath.FireIcon })
-            if (Resources.Load(icon.ToString()) == null)
-                Material(Kit.Prefab(icon.ToString(), icon.ToString()));
+            if (make(icon.ToString()) is GameObject go)
+                Material(go);
     }
 }

@@ -43,10 +43,11 @@ namespace UnityEngine
         internal static int hold;
         static double fixedAccum;
 
-        /// <summary>A fresh world: every object is gone (silently), no scene loaded, time at 0, prefs re-read.
-        /// Registered scenes and Resources stay.</summary>
+        /// <summary>A fresh world: every object is gone (silently, but for OnDisable, so no old script stays subscribed
+        /// to a static event), no scene loaded, time at 0, prefs re-read. Registered scenes and Resources stay.</summary>
         public static void Reset()
         {
+            foreach (var c in components.Where(c => c.active && !c.go.isAsset).ToList()) { c.active = false; Send(c, "OnDisable"); }
             foreach (var g in objects) g.destroyed |= !g.isAsset;
             foreach (var c in components) c.destroyed |= !c.go.isAsset;
             objects.Clear(); components.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear();

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using GameCook;
 using GameItems;
@@ -46,7 +45,7 @@ public class ItemsTests
 
     static string Text(string path) { return GameHost.Find(path).GetComponent<Text>().text; }
 
-    /// <summary>The items of the shown slots under a list.</summary>
+    /// <summary>The shown slots under a list.</summary>
     static BaseSlot[] Slots(string list)
     {
         return GameHost.Find(list).GetComponentsInChildren<BaseSlot>().Where(s => s.gameObject.activeInHierarchy).ToArray();
@@ -76,10 +75,11 @@ public class ItemsTests
             Assert.Equal("Banana", Text("ItemDescription/Name"));
             GameHost.Command("click ItemDescription/Close");
             Give(AllItems.Banana, 1);
+            Assert.False(Shown("ItemDescription/Name"));
             Give(AllItems.Wood, 3);
+            Assert.Equal("Wood", Text("ItemDescription/Name"));
             GameHost.Command("click ItemDescription/Close");
             Assert.Equal(2, described);
-            Assert.False(Shown("ItemDescription/Name"));
 
             GameHost.Command("click Menu");
             Assert.Equal(new[] { AllItems.Banana, AllItems.Wood }, Ids("Container").OrderBy(i => i));
@@ -173,12 +173,13 @@ public class ItemsTests
         Assert.False(Shown("CraftTab/Progress"));
 
         // Skip for gold: 5 gold, only with more than 5.
+        GameEvents.EventManager.Instance.AddGold(5);
         GameHost.Command("click CraftItem");
         GameHost.Command("click Skip");
         GameHost.Command("click Confirm");
         Assert.Equal("Not enough gold.", Text("ErrorDialog/Message"));
         GameHost.Command("click ErrorDialog/Cancel");
-        GameEvents.EventManager.Instance.AddGold(12);
+        GameEvents.EventManager.Instance.AddGold(7);
         GameHost.Command("click Skip");
         GameHost.Command("click Confirm");
         Assert.Equal(7, PlayerStats.instance.goldValue);
@@ -186,17 +187,19 @@ public class ItemsTests
     }
 
     [Fact]
-    public void CraftFailOffersAVideoThatCraftsAndAWorkbenchUnlocksItsRecipes()
+    public void CraftFailOffersAVideoThatCraftsTenArrowsAndAWorkbenchUnlocksItsRecipes()
     {
         NewGame();
         GameHost.Command("click Menu");
         GameHost.Command("click TabButtons/Craft");
-        Tap("List", AllItems.WoodenAxe);
+        Give(AllItems.Stone, 1);
+        Tap("List", AllItems.MakeshiftWoodenArrows);
         GameHost.Command("click CraftItem");
         Assert.Equal("Not enough ingredients. Watch a video to get them?", Text("ErrorDialog/Message"));
         Assert.False(Shown("CraftTab/Progress"));
         GameHost.Command("click Confirm");
-        Assert.Equal(1, Count(AllItems.WoodenAxe));
+        Assert.Equal(10, Count(AllItems.MakeshiftWoodenArrows));
+        Assert.Equal(1, Count(AllItems.Stone));
         Assert.False(Shown("ErrorDialog/Message"));
 
         var desk = SmartPool.Instance.Spawn((int)AllItems.WorkDesk, Vector3.one, Quaternion.identity);
@@ -270,6 +273,7 @@ public class ItemsTests
         }
         var equip = EquipSystem.Instance;
         Assert.Equal((int)AllItems.FlowerCrown, equip.equipedItems[EquipReference.Head]);
+        Assert.Equal((int)AllItems.FlowerCrown, Interface_Equip.instance.slots[(int)EquipReference.Head].items[0].id);
         Assert.Equal((int)AllItems.Axe, equip.equipedItems[EquipReference.Weapon]);
         Assert.Equal(new[] { 0, 1, 0 }, new[] { Count(AllItems.FlowerCrown), Count(AllItems.SharpStone), Count(AllItems.Axe) });
         Assert.Equal((int)AllItems.Axe, GameHost.Find("RightHand").GetComponentInChildren<DB_Core>().items[0].id);
