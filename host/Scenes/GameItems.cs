@@ -15,6 +15,13 @@ public static partial class Scenes
     static partial void GameItems(Game g)
     {
         ItemPrefabs();
+        ItemTabs(g);
+        ItemPlaces(g);
+    }
+
+    /// <summary>The item parts of the player's menu: the inventory's filters, the craft tab and the cooking tab.</summary>
+    static void ItemTabs(Game g)
+    {
         var iface = g.canvas.GetComponent<InterfaceController>();
         var db = UnityEngine.Object.FindObjectOfType<InventoryDB>();
         Filters(iface.InventroyTab, db.CreatingInventorySlots);
@@ -51,7 +58,11 @@ public static partial class Scenes
             Kit.Button(recipe.gameObject, "Choose", () => cooking.SetInfo(recipe), Localization.GetItemName(id.ToString()));
         }
         Kit.Button(info, "Cook", cooking.CookButton, "Cook");
+    }
 
+    /// <summary>The player's reach for pickups, and the world's item places.</summary>
+    static void ItemPlaces(Game g)
+    {
         var reach = g.player.GetComponentInChildren<PickupTrigger>();
         reach.spCollider.radius = reach.InteractRange;
 
