@@ -47,7 +47,7 @@ namespace UnityEngine
         /// events), no scene loaded, time at 0, prefs re-read. Registered scenes and Resources stay.</summary>
         public static void Reset()
         {
-            foreach (var g in objects.ToArray()) if (!g.isAsset && g.tr.parent == null) DestroyNow(g);
+            UnloadAll(objects.Where(g => !g.isAsset && g.tr.parent == null).ToList());
             foreach (var g in objects) g.destroyed |= !g.isAsset;
             foreach (var c in components) c.destroyed |= !c.go.isAsset;
             objects.Clear(); components.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear();
