@@ -109,7 +109,8 @@ public static class GameHost
             {
                 if (!g.gameObject.activeInHierarchy || !g.enabled) continue;
                 if (g is Text t && t.text != "") s.AppendLine("  " + PathOf(t.transform) + ": " + t.text);
-                if (g is Image i) s.AppendLine("  " + PathOf(i.transform) + ": fill " + i.fillAmount.ToString("0.##", CultureInfo.InvariantCulture));
+                if (g is Image i) s.AppendLine("  " + PathOf(i.transform) + ": fill " + i.fillAmount.ToString("0.##", CultureInfo.InvariantCulture)
+                    + (i.sprite != null ? " " + i.sprite.name : ""));
             }
         }
         return s.ToString();

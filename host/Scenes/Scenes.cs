@@ -23,6 +23,9 @@ public static partial class Scenes
         Engine.RegisterScene("TutorialEvolve", () => TutorialEvolve());
         Engine.RegisterScene("MapScene", () => MapScene());
         Resources.Register("assetbundlemanifest", new AssetBundleManifest());
+        // The items' icon sheet: blank sprites named after the items.
+        foreach (var name in System.Enum.GetNames(typeof(global::GameItems.AllItems)))
+            Resources.Register("ItemsSheet/" + name, new Sprite { name = name });
         Prefabs();
     }
 
