@@ -6,9 +6,9 @@ namespace AI
         {
             if (creepState == State.death) return creepState;
 
-            if (attackDistance > 0f)
+            if (attackDistance > 0f && distanceToTarget >= 0f)
             {
-                if (creepState != State.idle) creepState = State.run;
+                creepState = State.run;
 
                 if (isCanAttack && distanceToTarget <= attackDistance) creepState = State.attack;
             }

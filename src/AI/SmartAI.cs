@@ -11,8 +11,8 @@ using Random = UnityEngine.Random;
 namespace AI {
     /// <summary>
     /// Hostile creature that patrols, takes whoever enters its reaction trigger as a target, then
-    /// chases and attacks on a timer. Inside a group, new targets go to the group's enemy list
-    /// rather than to this creature.
+    /// chases and attacks on a timer. Inside a group, new targets also go to the group's enemy
+    /// list.
     /// </summary>
     public class SmartAI : EnvironmentItemSource {
         public SmartAIGroup group;
@@ -123,7 +123,7 @@ namespace AI {
             set { transform.localScale = Vector3.one * value; }
         }
 
-        void Start () {
+        void Awake () {
             _audioSource = GetComponent<AudioSource>();
             // Assigns the serialized value back through the setter so the sphere radius matches it
             // from the first frame.
@@ -132,7 +132,7 @@ namespace AI {
             
             // With agent speed 3.5, walkSpeed becomes 1.75, so patrol runs at 1.75 and chasing
             // runs at 3.5, the agent's own speed.
-            if (walkSpeed == 0) walkSpeed = _navAgent.speed/2;
+            if (walkSpeed == 0) walkSpeed = navAgent.speed/2;
         }
         private void OnDrawGizmos() {
             Gizmos.color = Color.blue + Color.white/3;
@@ -213,7 +213,7 @@ namespace AI {
 
         public void RandomizePoint(float sphereMulti) {
             NavMeshHit hit;
-            while (!NavMesh.SamplePosition(transform.position + transform.forward * sphereMulti, out hit, sphereMulti, 0)) {
+            if (NavMesh.SamplePosition(transform.position + transform.forward * sphereMulti, out hit, sphereMulti, 0)) {
                 randomPoint = hit.position;
             }
         }
@@ -338,29 +338,27 @@ namespace AI {
             reactionSphere.radius = target != null? reactionDistance*ReactionFactor:reactionDistance;
             // The target object is looked up from the transform only when the target changes and
             // none was given.
-            if ((this.target != target) && (targetObject == null)) {
+            if ((this.target != target) && (targetObject == null) && (target != null)) {
                 targetObject = target.GetComponent<EnvironmentObject>();
             }
 
-            if (group == null) {
-                this.target = target;
-                this.targetObject = targetObject;
-            }
-            else {
+            this.target = target;
+            this.targetObject = targetObject;
+            if (group != null) {
                 group.AddEnemy(targetObject);
             }
         }
 
         private void OnTriggerEnter(UnityEngine.Collider _collider) {
             EnvironmentObject sender = _collider.GetComponent<EnvironmentObject>() ?? _collider.GetComponentInParent<EnvironmentObject>();
-            if ((sender as SmartAI) == null || (sender as PlayerStats) == null) return;
+            if ((sender as SmartAI) != null || (sender as PlayerStats) == null) return;
             
             SetTarget(_collider.transform, sender);
         }
 
         private void OnTriggerExit(UnityEngine.Collider _collider) {
             EnvironmentObject sender = _collider.GetComponent<EnvironmentObject>() ?? _collider.GetComponentInParent<EnvironmentObject>();
-            if ((sender as SmartAI) == null || (sender as PlayerStats) == null) return;
+            if ((sender as SmartAI) != null || (sender as PlayerStats) == null) return;
 
             SetTarget(null, null);
         }

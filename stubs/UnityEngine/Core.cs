@@ -63,11 +63,12 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        bool on = true;
+        // Off rather than on, so a script made without its constructor (Unity makes every script enabled) starts enabled.
+        bool off;
         public bool enabled
         {
-            get { return on; }
-            set { if (on != value) { on = value; Engine.Sync(this); } }
+            get { return !off; }
+            set { if (off == value) { off = !value; Engine.Sync(this); } }
         }
     }
 

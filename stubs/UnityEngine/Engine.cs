@@ -43,10 +43,13 @@ namespace UnityEngine
         internal static int hold;
         static double fixedAccum;
 
-        /// <summary>A fresh world: every object is gone (silently), no scene loaded, time at 0, prefs re-read.
+        /// <summary>A fresh world: every object is gone (scripts told as on a scene change), no scene loaded, time at 0, prefs re-read.
         /// Registered scenes and Resources stay.</summary>
         public static void Reset()
         {
+            // Scene objects first go as a scene change takes them (OnDisable, OnDestroy), so scripts let go of static events.
+            foreach (var g in objects.ToArray())
+                if (g.tr.parent == null && !g.isAsset) DestroyNow(g);
             foreach (var g in objects) g.destroyed |= !g.isAsset;
             foreach (var c in components) c.destroyed |= !c.go.isAsset;
             objects.Clear(); components.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear();

@@ -123,7 +123,8 @@ namespace UnityEngine
         /// <summary>
         /// Sweeps a box of the given half extent (zero for a ray) along the direction and returns every
         /// collider it meets, nearest first. Colliders the swept shape starts inside are left out, except
-        /// for the *All volume casts (overlaps), which give them at distance 0, as Unity does.
+        /// for the *All volume casts (overlaps), which give them at distance 0, as Unity does. A shape that starts touching
+        /// a collider counts as inside it.
         /// </summary>
         static List<RaycastHit> Cast(Vector3 origin, Vector3 direction, float maxDistance, Vector3 extent, bool overlaps, int layerMask, QueryTriggerInteraction query)
         {
@@ -138,7 +139,7 @@ namespace UnityEngine
                 int axis;
                 if (b == null || !Enter(b, o, d, g, out t, out axis) || t > maxDistance) continue;
                 var hit = new RaycastHit { hitCollider = c, triangle = -1 };
-                if (t < 0)
+                if (t < Box.Eps) // starting inside or touching: Unity's contact offset counts a touch as an overlap
                 {
                     if (!overlaps) continue;
                     hit.normal = -dir;

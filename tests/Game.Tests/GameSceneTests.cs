@@ -15,6 +15,8 @@ public class GameSceneTests
     {
         Environment.SetEnvironmentVariable("GAME_DATA", Directory.CreateTempSubdirectory().FullName);
         GameHost.Setup();
+        // The balance data ContentManager downloads at boot, which the location's resources read.
+        File.Copy(Path.Combine(AppContext.BaseDirectory, "../../../../../stubs/content-server/AssetBundles18/ItemSources"), Application.persistentDataPath + "/ItemSources");
         var failures = new List<string>();
         Action<LogType, string> listen = (type, text) => { if (type == LogType.Exception) failures.Add(text); };
         Debug.onLog += listen;
