@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using AI;
@@ -14,105 +13,103 @@ public class WorldTests
 {
     static readonly List<string> logs = new List<string>();
 
-    static WorldTests()
-    {
-        Debug.onLog += (type, text) => logs.Add(text);
-    }
+    static WorldTests() { Debug.onLog += (type, text) => logs.Add(text); }
 
     /// <summary>A new game in GameScene from the menu, the balance data downloaded, with these items in the inventory.</summary>
     static void NewGame(params (AllItems item, int count)[] items)
     {
         Play.Setup("Tutorial");
-        File.Copy(Path.Combine(AppContext.BaseDirectory, "../../../../../stubs/content-server/AssetBundles18/ItemSources"),
-            Path.Combine(Application.persistentDataPath, "ItemSources"));
-        MySingleton.isCreative = false;
-        LocationLoader.forceLow = false;
-        foreach (var axis in new[] { "Horizontal", "Vertical", "MouseTouchX", "MouseTouchY" }) CnInputManager.SetAxis(axis, 0);
-        foreach (var button in new[] { "Attack", "Jump" }) CnInputManager.SetButton(button, false);
+        File.Copy(AppContext.BaseDirectory + "../../../../../stubs/content-server/AssetBundles18/ItemSources", Application.persistentDataPath + "/ItemSources");
+        MySingleton.isCreative = LocationLoader.forceLow = false;
+        Steer(0, 0, 0);
+        CnInputManager.SetButton("Attack", false);
+        CnInputManager.SetButton("Jump", false);
         Play.Load("MainMenu", 0.1f);
-        GameHost.Command("click NewGame");
-        GameHost.Run(1);
+        Do("click NewGame");
+        Run(1);
         foreach (var i in items) InventoryDB.inventoryDB.AddItem((int)i.item, i.count);
         logs.Clear();
     }
 
+    static void Do(string command) { GameHost.Command(command); }
+
+    static void Run(float seconds) { GameHost.Run(seconds); }
+
+    static GameObject Find(string path) { return GameHost.Find(path); }
+
+    static string Text(string path) { var go = Find(path); return go == null ? null : go.GetComponent<Text>().text; }
+
     static int Count(AllItems item) { return InventoryDB.inventoryDB.GetRecord((int)item).count; }
-
-    static T Find<T>(string path) where T : Component { return GameHost.Find(path).GetComponent<T>(); }
-
-    static string Text(string path) { var go = GameHost.Find(path); return go == null ? null : go.GetComponent<Text>().text; }
 
     static Transform Player { get { return PlayerStats.instance.transform; } }
 
-    /// <summary>Runs frames until the condition holds, for at most the given seconds.</summary>
     static bool Until(Func<bool> condition, float seconds)
     {
-        for (float t = 0; t < seconds && !condition(); t += 0.1f) GameHost.Run(0.1f);
+        for (float t = 0; t < seconds && !condition(); t += 0.1f) Run(0.1f);
         return condition();
     }
 
-    /// <summary>Taps the screen where the point is seen.</summary>
-    static void Tap(Vector3 point)
+    /// <summary>Taps the screen where the point is seen, as often as asked, waiting out each swing.</summary>
+    static void Tap(Vector3 point, int times = 1, float wait = 0)
     {
-        var p = Camera.main.WorldToViewportPoint(point);
-        GameHost.Command(string.Format(CultureInfo.InvariantCulture, "tap {0} {1}", p.x * 1280, p.y * 720));
+        for (int i = 0; i < times; i++)
+        {
+            var p = Camera.main.WorldToViewportPoint(point);
+            Do(FormattableString.Invariant($"tap {p.x * 1280} {p.y * 720}"));
+            Run(wait);
+        }
     }
 
-    /// <summary>Taps the point and waits out the swing.</summary>
-    static void Hit(Vector3 point, int times)
-    {
-        for (int i = 0; i < times; i++) { Tap(point); GameHost.Run(1.5f); }
-    }
+    static void Hit(Vector3 point, int times) { Tap(point, times, 1.5f); }
 
     /// <summary>Chooses the item's slot in the inventory and one of the context menu's actions on it.</summary>
     static void Inventory(AllItems item, string action)
     {
-        GameHost.Command("click Menu");
+        Do("click Menu");
         UnityEngine.Object.FindObjectsOfType<InventorySlot>().First(s => s.items[0].id == (int)item).GetComponent<Button>().onClick.Invoke();
-        GameHost.Command("click " + action);
-        if (action == "Equip") GameHost.Command("click InventoryCanvas/Close");
+        Do("click " + action);
+        if (action == "Equip") Do("click InventoryCanvas/Close");
     }
 
     static float Flat(Vector3 d) { return (float)Math.Sqrt(d.x * d.x + d.z * d.z); }
 
     static float Turn(double to, float from) { return (float)(((to * 180 / Math.PI - from) % 360 + 540) % 360 - 180); }
 
-    /// <summary>Turns the camera to the point with the touch pad.</summary>
+    /// <summary>The touch pad (turn, pitch) and the joystick (forward) for one frame.</summary>
+    static void Steer(float turn, float pitch, float forward)
+    {
+        CnInputManager.SetAxis("MouseTouchX", Mathf.Clamp(turn, -1, 1));
+        CnInputManager.SetAxis("MouseTouchY", Mathf.Clamp(pitch, -1, 1));
+        CnInputManager.SetAxis("Vertical", forward);
+        Run(0.02f);
+    }
+
     static void LookAt(Vector3 point)
     {
         var camera = Camera.main.transform;
         for (int i = 0; i < 300; i++)
         {
             var d = point - camera.position;
-            float yaw = Turn(Math.Atan2(d.x, d.z), camera.eulerAngles.y), pitch = Turn(-Math.Atan2(d.y, Math.Sqrt(d.x * d.x + d.z * d.z)), camera.eulerAngles.x);
+            float yaw = Turn(Math.Atan2(d.x, d.z), camera.eulerAngles.y), pitch = Turn(-Math.Atan2(d.y, Flat(d)), camera.eulerAngles.x);
             if (Math.Abs(yaw) < 0.5f && Math.Abs(pitch) < 0.5f) break;
-            CnInputManager.SetAxis("MouseTouchX", Mathf.Clamp(yaw / 10, -1, 1));
-            CnInputManager.SetAxis("MouseTouchY", Mathf.Clamp(-pitch / 10, -1, 1));
-            GameHost.Run(0.02f);
+            Steer(yaw / 10, -pitch / 10, 0);
         }
-        CnInputManager.SetAxis("MouseTouchX", 0);
-        CnInputManager.SetAxis("MouseTouchY", 0);
-        GameHost.Run(0.1f);
+        Steer(0, 0, 0);
+        Run(0.1f);
     }
 
-    /// <summary>Walks the player to the point with the joystick, turning the camera with the touch pad on the way.</summary>
     static void WalkTo(float x, float z)
     {
         for (int i = 0; i < 2000; i++)
         {
             var d = new Vector3(x - Player.position.x, 0, z - Player.position.z);
-            if (d.magnitude < 0.3f) break;
+            if (Flat(d) < 0.3f) break;
             float turn = Turn(Math.Atan2(d.x, d.z), Player.eulerAngles.y);
-            CnInputManager.SetAxis("MouseTouchX", Mathf.Clamp(turn / 20, -1, 1));
-            CnInputManager.SetAxis("Vertical", Math.Abs(turn) < 15 ? Mathf.Clamp(d.magnitude / 2, 0.2f, 1) : 0);
-            GameHost.Run(0.02f);
+            Steer(turn / 20, 0, Math.Abs(turn) < 15 ? Mathf.Clamp(Flat(d) / 2, 0.2f, 1) : 0);
         }
-        CnInputManager.SetAxis("MouseTouchX", 0);
-        CnInputManager.SetAxis("Vertical", 0);
-        GameHost.Run(0.5f);
+        Steer(0, 0, 0);
+        Run(0.5f);
     }
-
-    static EnvironmentItemSource Source(string name) { return GameHost.Find(name).GetComponent<EnvironmentItemSource>(); }
 
     [Fact]
     public void GatheringHitsByDamageTypeDropsAndWearsTheWeaponDown()
@@ -120,15 +117,15 @@ public class WorldTests
         NewGame((AllItems.WoodenAxe, 1), (AllItems.WoodenPickaxe, 1));
         InventoryDB.inventoryDB.SetDurability((int)AllItems.WoodenPickaxe, 3);
         Inventory(AllItems.WoodenAxe, "Equip");
-        GameHost.Command("toggle Agressive on");
-        var tree = Source("Tree");
-        var rock = Source("Rock");
+        Do("toggle Agressive on");
+        var tree = Find("Tree").GetComponent<EnvironmentItemSource>();
+        var rock = Find("Rock").GetComponent<EnvironmentItemSource>();
         Hit(tree.transform.position + new Vector3(0, 1.2f, -0.3f), 2);
         // Twice 1 + 12 with the axe; past the drop period of 20 the tree drops itself (and wood by chance).
         Assert.Equal(74, tree.health);
         Assert.Equal(1, Count(AllItems.Tree));
         Assert.Contains("LoggingSlot(Clone)/Count: 1", GameHost.Screen());
-        Assert.Equal(0.74f, Find<Image>("TargetInfo/Fill").fillAmount, 2);
+        Assert.Equal(0.74f, Find("TargetInfo/Fill").GetComponent<Image>().fillAmount, 2);
         Assert.Equal(296, EquipSystem.Instance.equipedItemDurability);
 
         // The axe on a rock: half damage, twice the wear; the rock sinks by its lost share of half a metre.
@@ -147,9 +144,9 @@ public class WorldTests
 
         // Back to the axe: the palm on the left falls after its 60 health, and is gone.
         Inventory(AllItems.WoodenAxe, "Equip");
-        var palm = Source("Palm");
-        LookAt(palm.transform.position + Vector3.up * 1.6f);
-        Hit(palm.transform.position + new Vector3(0.25f, 1.6f, 0), 5);
+        var palm = Find("Palm").transform;
+        LookAt(palm.position + Vector3.up * 1.6f);
+        Hit(palm.position + new Vector3(0.25f, 1.6f, 0), 5);
         Assert.False(palm.gameObject.activeSelf);
         Assert.True(Count(AllItems.Tree) >= 3);
     }
@@ -159,7 +156,7 @@ public class WorldTests
     {
         NewGame((AllItems.WoodenSpear, 1));
         Inventory(AllItems.WoodenSpear, "Equip");
-        var nest = GameHost.Find("Nest").transform.position;
+        var nest = Find("Nest").transform.position;
         var creatures = UnityEngine.Object.FindObjectsOfType<SmartAI>();
         Assert.InRange(creatures.Length, 1, 2);
         Assert.All(creatures, c => Assert.True(Flat(c.transform.position - nest) <= 2));
@@ -171,21 +168,21 @@ public class WorldTests
         var creature = creatures.OrderBy(c => (c.transform.position - Player.position).magnitude).First();
         Assert.True(creature.transform.position.z > nest.z + 2);
         float health = PlayerStats.instance.health_Level;
-        GameHost.Run(3);
+        Run(3);
         Assert.InRange(PlayerStats.instance.health_Level, health - 3.5f * 20, health - 15);
 
         // The aim lock turns the camera to it; spear hits (1 + 17) kill it, and it goes back to the pool later.
-        GameHost.Command("click Aim");
-        GameHost.Run(1);
+        Do("click Aim");
+        Run(1);
         var look = creature.transform.position - Camera.main.transform.position;
         Assert.InRange(Turn(Math.Atan2(look.x, look.z), Camera.main.transform.eulerAngles.y), -10, 10);
-        GameHost.Command("toggle Agressive on");
+        Do("toggle Agressive on");
         for (int i = 0; i < 8 && creature.health > 0; i++) Hit(creature.transform.position + Vector3.up * 0.4f * creature.scale, 1);
         Assert.True(creature.health <= 0);
         Assert.False(creature.GetComponentInChildren<BoxCollider>().enabled);
         Assert.True(creature.GetComponentInChildren<Animation>().IsPlaying("death"));
         Assert.True(Count(AllItems.Meat) > 0);
-        GameHost.Run(60);
+        Run(60);
         Assert.True(Until(() => !creature.gameObject.activeSelf, 61));
         Assert.Equal(SmartPool.Instance.transform, creature.transform.parent);
     }
@@ -195,16 +192,15 @@ public class WorldTests
     {
         NewGame((AllItems.Bow, 1), (AllItems.MakeshiftWoodenArrows, 1));
         Inventory(AllItems.Bow, "Equip");
-        GameHost.Command("toggle Agressive on");
+        Do("toggle Agressive on");
         var animal = UnityEngine.Object.FindObjectOfType<SmartAI>();
         WalkTo(-10, -5);
         LookAt(animal.transform.position);
-        GameHost.Command("button Attack down");
-        Tap(animal.transform.position + Vector3.up * 0.4f * animal.scale);
-        GameHost.Run(1);
+        Do("button Attack down");
+        Tap(animal.transform.position + Vector3.up * 0.4f * animal.scale, 1, 1);
         Assert.Equal(1, Count(AllItems.MakeshiftWoodenArrows));
         Assert.True(Camera.main.fieldOfView < 60);
-        GameHost.Command("button Attack up");
+        Do("button Attack up");
         Assert.True(Until(() => animal.health < animal.maxHealth, 3));
         Assert.Equal(animal.maxHealth - 10, animal.health);
         Assert.Equal(0, Count(AllItems.MakeshiftWoodenArrows));
@@ -220,33 +216,33 @@ public class WorldTests
     {
         NewGame((AllItems.Torch, 2));
         Inventory(AllItems.Torch, "Equip");
-        GameHost.Command("toggle Agressive on");
+        Do("toggle Agressive on");
         var fire = EquipSystem.Instance.db_item.GetComponent<GameFire>();
-        GameHost.Command("tap 640 360");
+        Do("tap 640 360");
         Assert.True(fire.IsFire());
-        GameHost.Run(3);
+        Run(3);
         Assert.InRange(EquipSystem.Instance.equipedItemDurability, 296.5f, 297.5f);
-        GameHost.Command("tap 640 360");
+        Do("tap 640 360");
         Assert.False(fire.IsFire());
         float durability = EquipSystem.Instance.equipedItemDurability;
-        GameHost.Run(2);
+        Run(2);
         Assert.Equal(durability, EquipSystem.Instance.equipedItemDurability);
 
         // Lit again and taken off: it goes out, and keeps what is left of it.
-        GameHost.Command("tap 640 360");
-        GameHost.Command("toggle Body on");
-        GameHost.Command("click Equip/Weapon");
+        Do("tap 640 360");
+        Do("toggle Body on");
+        Do("click Equip/Weapon");
         Assert.False(fire.IsFire());
         Assert.Equal(2, Count(AllItems.Torch));
         Assert.InRange(InventoryDB.inventoryDB.GetRecord((int)AllItems.Torch).durability, 296, 297);
 
         // With one second of fuel left it burns out: the torch is gone.
-        GameHost.Command("toggle Body off");
+        Do("toggle Body off");
         InventoryDB.inventoryDB.SetDurability((int)AllItems.Torch, 1);
         Inventory(AllItems.Torch, "Equip");
         fire = EquipSystem.Instance.db_item.GetComponent<GameFire>();
-        GameHost.Command("tap 640 360");
-        GameHost.Run(1.5f);
+        Do("tap 640 360");
+        Run(1.5f);
         Assert.False(fire.IsFire());
         Assert.Equal(WeaponType.Null, PlayerAttack.instance.weaponType);
         Assert.Equal(1, Count(AllItems.Torch));
@@ -257,26 +253,26 @@ public class WorldTests
     {
         NewGame((AllItems.FishingRod, 1), (AllItems.Fishhook, 1));
         Inventory(AllItems.FishingRod, "Equip");
-        GameHost.Command("toggle Agressive on");
-        GameHost.Command("tap 640 360");
+        Do("toggle Agressive on");
+        Do("tap 640 360");
         Assert.Equal("You can't go fishing here", Text("Tip/Text"));
-        GameHost.Run(5);
+        Run(5);
 
         // At the shore, facing the sea: the cork flies, and after 3 to 9 s the pull panel shows.
         WalkTo(0, Scenes.shore - 2.5f);
-        GameHost.Command("tap 640 360");
+        Do("tap 640 360");
         float cast = Time.time;
-        Assert.True(Until(() => GameHost.Find("FishingPull/Pull") != null, 12));
+        Assert.True(Until(() => Find("FishingPull/Pull") != null, 12));
         Assert.InRange(Time.time - cast, 3, 11);
         // The first catch is taught: tips lead it, the bite waits, and the fish cannot escape.
+        Run(2);
         Assert.Equal("It bites, hook it", Text("Tip/Text"));
-        GameHost.Run(2);
-        GameHost.Command("click Pull");
-        GameHost.Run(3);
-        Assert.NotNull(GameHost.Find("FishingSwipe/Indicator"));
-        GameHost.Command("axis MouseTouchY -5");
+        Do("click Pull");
+        Run(3);
+        Assert.NotNull(Find("FishingSwipe/Indicator"));
+        Do("axis MouseTouchY -5");
         Assert.True(Until(() => Count(AllItems.Raw_Fish_OLD) > 0, 5));
-        GameHost.Command("axis MouseTouchY 0");
+        Do("axis MouseTouchY 0");
         Assert.Equal("Fish caught", Text("Tip/Text"));
         Assert.Equal(0, PlayerStats.instance.fishEdu);
         Assert.Contains(logs, l => new[] { "Smallest", "Small", "Middle", "Big", "Huge" }.Contains(l));
@@ -284,16 +280,16 @@ public class WorldTests
         // Now a bite not hooked within a second escapes, and at times takes the hook along.
         for (int round = 0; round < 8 && Count(AllItems.Fishhook) > 0; round++)
         {
-            GameHost.Run(5.5f);
-            GameHost.Command("tap 640 360");
-            Assert.True(Until(() => GameHost.Find("FishingPull/Pull") != null, 12));
-            Assert.True(Until(() => GameHost.Find("FishingPull/Pull") == null, 1.5f));
+            Run(5.5f);
+            Do("tap 640 360");
+            Assert.True(Until(() => Find("FishingPull/Pull") != null, 12));
+            Assert.True(Until(() => Find("FishingPull/Pull") == null, 1.5f));
         }
         Assert.Equal(0, Count(AllItems.Fishhook));
         Assert.Equal("The fish took your hook.", Text("ErrorDialog/Message"));
 
-        GameHost.Run(5.5f);
-        GameHost.Command("tap 640 360");
+        Run(5.5f);
+        Do("tap 640 360");
         Assert.Equal("Not enough hooks.", Text("Tip/Text"));
     }
 
@@ -308,7 +304,7 @@ public class WorldTests
         Assert.True(Flat(campfire.transform.position - new Vector3(0, 0, 4.4f)) < 0.3f);
         LookAt(new Vector3(0, 0, 5.5f));
         Assert.True(Flat(campfire.transform.position - new Vector3(0, 0, 5.5f)) < 0.3f);
-        GameHost.Command("click Accept");
+        Do("click Accept");
         Assert.Contains(campfire, SaveController.instance.objects);
         Assert.True(campfire.GetComponent<GameFire>().IsFire());
         Assert.Equal(0, Count(AllItems.Campfire));
@@ -317,13 +313,13 @@ public class WorldTests
         var next = PlacingItemSystem.Instance.placingItem;
         Assert.NotSame(campfire, next);
         LookAt(new Vector3(0.1f, 0, 1.8f));
-        GameHost.Command("click Accept");
+        Do("click Accept");
         Assert.Same(next, PlacingItemSystem.Instance.placingItem);
         Assert.Contains("IsHightDifference Too Much", logs);
-        GameHost.Command("click Cancel");
+        Do("click Cancel");
         Assert.Null(PlacingItemSystem.Instance.placingItem);
         Assert.Equal(1, Count(AllItems.Campfire));
-        Assert.True(GameHost.Find("GameCanvas").activeSelf);
+        Assert.True(Find("GameCanvas").activeSelf);
     }
 
     [Fact]
@@ -333,30 +329,30 @@ public class WorldTests
         if (CraftManager.instance == null) Kit.Add<CraftManager>(Kit.Obj("CraftManager"));
         LookAt(new Vector3(0, 0, -5));
         Inventory(AllItems.WoodenFloor, "Place");
-        GameHost.Command("click Accept");
-        GameHost.Command("click Accept");
+        Do("click Accept");
+        Do("click Accept");
         Assert.Contains("CheckCollisions ", logs);
-        GameHost.Command("click Cancel");
+        Do("click Cancel");
         Assert.Equal(1, Count(AllItems.WoodenFloor));
         Assert.Single(SaveController.instance.objects);
 
         Inventory(AllItems.Wall, "Place");
         var wall = PlacingItemSystem.Instance.placingItem;
-        GameHost.Command("click Accept");
+        Do("click Accept");
         Assert.Equal("You can't place it here.", Text("ErrorDialog/Message"));
-        GameHost.Command("click ErrorDialog/Cancel");
-        var point = GameHost.Find("Foundation/WallPoint").transform;
+        Do("click ErrorDialog/Cancel");
+        var point = Find("Foundation/WallPoint").transform;
         LookAt(point.position);
-        GameHost.Command("click Accept");
+        Do("click Accept");
         Assert.Same(point.parent, wall.transform.parent);
         Assert.Equal(point.position, wall.transform.position);
         Assert.Contains(wall.GetComponent<PlaceItem>(), MatrixManager.instance.matrices[0].Keys);
         Assert.Equal(0, Count(AllItems.Wall));
 
-        GameHost.Command("click Cancel");
+        Do("click Cancel");
         LookAt(new Vector3(-3, 0, -3));
         Inventory(AllItems.WorkDesk, "Place");
-        GameHost.Command("click Accept");
+        Do("click Accept");
         Assert.NotEqual(0, CraftManager.instance.enabledWorkbenches & (1 << (int)Workbench.WorkDesk));
     }
 
@@ -364,29 +360,29 @@ public class WorldTests
     public void CampfireLitByATapWarmsThePlayerAndThePotAndBurnsDown()
     {
         NewGame();
-        var fire = GameHost.Find("Campfire").GetComponent<GameFire>();
+        var fire = Find("Campfire").GetComponent<GameFire>();
         var pot = UnityEngine.Object.FindObjectOfType<GameCook.CookingPot>();
         WalkTo(-6, 5.3f);
         LookAt(fire.transform.position + Vector3.up * 0.2f);
-        GameHost.Command("tap 640 360");
-        GameHost.Run(1.5f);
+        Do("tap 640 360");
+        Run(1.5f);
         Assert.True(fire.IsFire());
-        Assert.NotNull(GameHost.Find("Campfire/Flame"));
+        Assert.NotNull(Find("Campfire/Flame"));
 
         // Close by, its life shows; the player warms by 5 a second up to 75 % of the maximum, and the pot heats.
         WalkTo(-6, 7.4f);
-        Assert.NotNull(GameHost.Find("Campfire/LifeIndicator"));
+        Assert.NotNull(Find("Campfire/LifeIndicator"));
         PlayerStats.instance.warm_Level = PlayerStats.maxWarmLevel * 0.75f - 10;
         float heat = pot.temperature;
-        GameHost.Run(10);
+        Run(10);
         Assert.InRange(PlayerStats.instance.warm_Level, PlayerStats.maxWarmLevel * 0.75f, PlayerStats.maxWarmLevel * 0.75f + 12);
         Assert.True(pot.temperature >= heat + 19);
 
         // Use puts it out and lights it again; it burns its 60 points a second each and is gone.
-        GameHost.Command("click Use");
+        Do("click Use");
         Assert.False(fire.IsFire());
-        GameHost.Run(5);
-        GameHost.Command("click Use");
+        Run(5);
+        Do("click Use");
         Assert.True(fire.IsFire());
         Assert.False(Until(() => !fire.gameObject.activeSelf, 30));
         Assert.True(Until(() => !fire.gameObject.activeSelf, 30));
@@ -396,48 +392,48 @@ public class WorldTests
     public void UnderTheSurfaceOxygenRunsOutAndSurfacingDriesTheLens()
     {
         NewGame();
-        var lens = GameHost.Find("Lens").GetComponent<MeshRenderer>();
+        var lens = Find("Lens").GetComponent<MeshRenderer>();
         WalkTo(0, Scenes.shore + 9);
         Assert.True(GameWater.isUnderWater);
-        Assert.NotNull(GameHost.Find("Underwater"));
+        Assert.NotNull(Find("Underwater"));
         Assert.True(PlayerAttack.instance.anim.GetBool("Swim"));
-        GameHost.Run(5);
-        Assert.InRange(Find<Image>("Oxygen/Fill").fillAmount, 0.5f, 0.9f);
+        Run(5);
+        Assert.InRange(Find("Oxygen/Fill").GetComponent<Image>().fillAmount, 0.5f, 0.9f);
 
         WalkTo(0, Scenes.shore + 6);
         Assert.False(GameWater.isUnderWater);
-        Assert.Null(GameHost.Find("Underwater"));
-        Assert.Null(GameHost.Find("Oxygen"));
+        Assert.Null(Find("Underwater"));
+        Assert.Null(Find("Oxygen"));
         Assert.False(PlayerAttack.instance.anim.GetBool("Swim"));
         Assert.True(lens.enabled);
-        GameHost.Run(3);
+        Run(3);
         Assert.False(lens.enabled);
 
         WalkTo(0, Scenes.shore + 9);
-        GameHost.Run(24);
+        Run(24);
         Assert.False(MySingleton.Instance.isGameOver);
         Assert.True(Until(() => MySingleton.Instance.isGameOver, 2));
-        Assert.NotNull(GameHost.Find("GameOver"));
+        Assert.NotNull(Find("GameOver"));
     }
 
     [Fact]
     public void BoatSeatsThePlayerAndTheJoystickPushesItEveryTwoSeconds()
     {
         NewGame();
-        var boat = GameHost.Find("Boat").transform;
+        var boat = Find("Boat").transform;
         WalkTo(0, 4);
         WalkTo(boat.position.x, Scenes.shore);
-        GameHost.Command("click Use");
-        Assert.Same(GameHost.Find("Boat/Seat").transform, Player.parent);
+        Do("click Use");
+        Assert.Same(Find("Boat/Seat").transform, Player.parent);
         Assert.True(Player.GetComponent<Rigidbody>().isKinematic);
         float z = boat.position.z;
-        GameHost.Command("axis Vertical 1");
-        GameHost.Run(5);
-        GameHost.Command("axis Vertical 0");
+        Do("axis Vertical 1");
+        Run(5);
+        Do("axis Vertical 0");
         Assert.True(boat.position.z > z + 10);
         Assert.Equal(3, logs.Count(l => l == "Set Translation"));
 
-        GameHost.Command("click Use");
+        Do("click Use");
         Assert.Null(Player.parent);
         Assert.False(Player.GetComponent<Rigidbody>().isKinematic);
         Assert.True(Player.position.y > boat.position.y + 0.5f);
@@ -448,12 +444,12 @@ public class WorldTests
     public void DoorOpensAndClosesOnUse()
     {
         NewGame();
-        var door = GameHost.Find("Door");
+        var door = Find("Door");
         WalkTo(door.transform.position.x, door.transform.position.z - 0.4f);
-        GameHost.Command("click Use");
+        Do("click Use");
         Assert.False(door.GetComponent<BoxCollider>().isTrigger);
         Assert.False(door.GetComponent<Animator>().GetBool("isOpen"));
-        GameHost.Command("click Use");
+        Do("click Use");
         Assert.True(door.GetComponent<BoxCollider>().isTrigger);
         Assert.True(door.GetComponent<Animator>().GetBool("isOpen"));
     }
@@ -462,10 +458,10 @@ public class WorldTests
     static float Walk()
     {
         var start = Player.position;
-        GameHost.Command("axis Vertical 1");
-        GameHost.Run(2);
-        GameHost.Command("axis Vertical 0");
-        GameHost.Run(0.5f);
+        Do("axis Vertical 1");
+        Run(2);
+        Do("axis Vertical 0");
+        Run(0.5f);
         return Flat(Player.position - start);
     }
 
@@ -474,30 +470,87 @@ public class WorldTests
     {
         NewGame();
         float run = Walk();
-        GameHost.Command("toggle Run off");
+        Do("toggle Run off");
         Assert.InRange(Walk() / run, 0.65f, 0.75f);
 
-        GameHost.Command("toggle Crouch on");
-        GameHost.Run(0.5f);
+        Do("toggle Crouch on");
+        Run(0.5f);
         Assert.Equal(0.8f, Camera.main.transform.position.y - Player.position.y, 2);
         Assert.Equal(0.8f, Player.GetComponent<CapsuleCollider>().height, 2);
-        GameHost.Command("toggle Crouch off");
-        GameHost.Run(0.5f);
+        Do("toggle Crouch off");
+        Run(0.5f);
         Assert.Equal(1.6f, Camera.main.transform.position.y - Player.position.y, 2);
 
-        GameHost.Command("button Jump down");
-        GameHost.Command("button Jump up");
+        Do("button Jump down");
+        Do("button Jump up");
         float top = 0;
-        for (int i = 0; i < 50; i++) { GameHost.Run(0.02f); top = Math.Max(top, Player.position.y); }
+        for (int i = 0; i < 50; i++) { Run(0.02f); top = Math.Max(top, Player.position.y); }
         Assert.True(top > 1);
-        GameHost.Run(1);
+        Run(1);
         Assert.Equal(0, Player.position.y, 2);
 
-        GameHost.Command("axis MouseTouchY -1");
-        GameHost.Run(2);
+        Do("axis MouseTouchY -1");
+        Run(2);
         Assert.Equal(60, Camera.main.transform.eulerAngles.x, 1);
-        GameHost.Command("axis MouseTouchY 1");
-        GameHost.Run(3);
+        Do("axis MouseTouchY 1");
+        Run(3);
         Assert.Equal(315, Camera.main.transform.eulerAngles.x, 1);
+    }
+
+    [Fact]
+    public void TheFlyCameraAndTheFirstPersonControllersMoveAsTheirCodeSays()
+    {
+        Play.Setup();
+        Kit.Obj("Ground", null, new Vector3(0, -0.5f, 0)).AddComponent<BoxCollider>().size = new Vector3(100, 1, 100);
+        var fly = Kit.Add<FlyCamera>(Kit.Obj("Fly", null, new Vector3(0, 5, 0))).transform;
+        var walker = Kit.Obj("FirstPerson", null, new Vector3(0, 1, 0));
+        walker.AddComponent<CharacterController>();
+        var camera = Kit.Obj("Camera", walker, new Vector3(0, 0.8f, 0));
+        camera.tag = "MainCamera";
+        camera.AddComponent<Camera>();
+        var first = Kit.Add<ModifyFirstPersonController>(walker, "walkSpeed", 5f, "jumpSpeed", 5f, "stickToGroundForce", 1f,
+            "_gravityMultiplier", 2f, "_stepInterval", 1f, "_footstepSounds", new[] { new AudioClip(), new AudioClip() });
+        // The fly camera moves a metre a frame (thirty with Jump held); the walker walks at walkSpeed.
+        Do("axis Vertical 1");
+        Run(1);
+        Assert.Equal(55, fly.position.z, 0);
+        Assert.Equal(5, walker.transform.position.z, 0);
+        Do("button Jump down");
+        Do("axis Vertical 0");
+        Assert.Equal(55 + 30 * 5, fly.position.z, 0);
+        first.jump();
+        Run(0.2f);
+        Assert.True(walker.transform.position.y > 1.5f);
+        // Pitch stays within the limits: the fly camera's down to 60, the walker's camera up to 45.
+        Do("axis MouseTouchY 100");
+        Do("axis MouseTouchY -100");
+        Run(1);
+        Assert.Equal(60, fly.eulerAngles.x, 1);
+        Do("axis MouseTouchY 1");
+        Run(1);
+        Assert.Equal(315, camera.transform.localEulerAngles.x, 1);
+
+        Play.Setup();
+        Do("axis MouseTouchY 0");
+        Kit.Obj("Ground", null, new Vector3(0, -0.5f, 0)).AddComponent<BoxCollider>().size = new Vector3(100, 1, 100);
+        var player = Kit.Obj("Player");
+        player.AddComponent<CharacterController>().center = new Vector3(0, 1, 0);
+        Kit.Obj("Camera", player, new Vector3(0, 1.6f, 0)).AddComponent<Camera>().tag = "MainCamera";
+        Kit.Add<PlayerController>(player, "m_Animator", player.AddComponent<Animator>(), "AnimatorUsed", false, "walkSpeed", 3f);
+        Do("axis Vertical 1");
+        Run(1);
+        Do("axis Vertical 0");
+        Assert.Equal(3, player.transform.position.z, 0);
+    }
+
+    [Fact]
+    public void CreaturesChaseAndStrikeOnlyWithATargetAndStayDead()
+    {
+        Assert.Equal(State.patrol, AIPart.GetState(State.patrol, true, 1.5f, -1));
+        Assert.Equal(State.idle, AIPart.GetState(State.attack, true, 1.5f, -1));
+        Assert.Equal(State.run, AIPart.GetState(State.idle, true, 1.5f, 5));
+        Assert.Equal(State.attack, AIPart.GetState(State.run, true, 1.5f, 1));
+        Assert.Equal(State.run, AIPart.GetState(State.attack, false, 1.5f, 1));
+        Assert.Equal(State.death, AIPart.GetState(State.death, true, 1.5f, 1));
     }
 }
