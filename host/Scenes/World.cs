@@ -8,7 +8,6 @@ using Fishing;
 using GameCook;
 using GameItems;
 using UnityEngine;
-using UnityEngine.UI;
 
 public static partial class Scenes
 {
@@ -182,8 +181,9 @@ public static partial class Scenes
         var hints = new GameObject[4];
         string[] names = { "SlideHorizontal", "SlideVertical", "Tap", "HighLight" };
         for (int i = 0; i < hints.Length; i++) hints[i] = Kit.Image(panel, names[i]).gameObject;
+        var clips = System.Array.ConvertAll(System.Enum.GetNames(typeof(GestureManager.GestureType)), n => new AnimationClip { name = n, length = 1 });
         Kit.Add<GestureManager>(panel, "horizontalSlide", hints[0], "verticalSlide", hints[1], "tap", hints[2], "highLight", hints[3],
-            "_anim", panel.AddComponent<Animation>(), "_BlickAnim", Kit.Obj("Blink", panel).AddComponent<Animation>(), "anims", System.Array.ConvertAll(System.Enum.GetNames(typeof(GestureManager.GestureType)), n => new AnimationClip { name = n, length = 1 }));
+            "_anim", panel.AddComponent<Animation>(), "_BlickAnim", Kit.Obj("Blink", panel).AddComponent<Animation>(), "anims", clips);
         panel.SetActive(false);
         return panel;
     }
@@ -193,7 +193,7 @@ public static partial class Scenes
     {
         if (!replace && Resources.Load("Items/" + name) != null) return null;
         var go = Kit.Prefab(name, "Items/" + name);
-        Kit.Add<DB_Core>(go, "items", new[] { new Item { id = DB_Core.NameToId(name), name = name, count = 1, rate = 1 } });
+        Kit.Add<DB_Core>(go, "items", One(name));
         return go;
     }
 
@@ -217,7 +217,7 @@ public static partial class Scenes
         arrow.AddComponent<Rigidbody>().isKinematic = true;
         Kit.Add<ArrowScript>(arrow, "trailRenderer", arrow.AddComponent<TrailRenderer>());
 
-        // Constructions: previews are triggers until placed.
+        // Constructions; a floor stays a trigger to walk over, where the same-type check still finds it.
         var campfire = Construction("Campfire", new Vector3(1, 0.4f, 1), "isCheckDif", true, "rayOffSet", new Vector3(0, 0.2f, 0), "maxHeightDif", 0.5f);
         Fire(campfire, 0);
         var floor = Construction("WoodenFloor", new Vector3(4, 0.2f, 4), "buildingType", BuildingTypes.Floor, "enableTriggers", false);
@@ -227,16 +227,18 @@ public static partial class Scenes
         Kit.Add<GameWorkbench>(Construction("WorkDesk", new Vector3(1.5f, 1, 0.8f)), "type", Workbench.WorkDesk);
     }
 
+    static Item[] One(string name) { return new[] { new Item { id = DB_Core.NameToId(name), name = name, count = 1, rate = 1 } }; }
+
+    /// <summary>A construction, Items/&lt;name&gt;: its box (a trigger until placed) and its PlaceItem with the given fields.</summary>
     static GameObject Construction(string name, Vector3 size, params object[] fields)
     {
-        var go = Engine.CreatePrefab(name);
-        Resources.Register("Items/" + name, go);
+        var go = Kit.Prefab(name, "Items/" + name);
         var box = go.AddComponent<BoxCollider>();
         box.size = size;
         box.center = new Vector3(0, size.y / 2, 0);
         box.isTrigger = true;
         go.AddComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null);
-        Placeable(go, "items", new[] { new Item { id = DB_Core.NameToId(name), name = name, count = 1, rate = 1 } });
+        Placeable(go, "items", One(name));
         Kit.Add<PlaceItem>(go, fields);
         return go;
     }
