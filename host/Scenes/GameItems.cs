@@ -1,6 +1,6 @@
 // GameScene's item areas: the inventory tab's type filters, the craft tab (CraftManager), the cooking tab
-// (CookingSystem), and in the world ahead of the player's start three pickups, a cooking pot and the lit campfire that
-// warms it; the item prefabs (Items/<AllItems name>) the item jobs spawn and the icons of things in reach.
+// (CookingSystem, cooking at the location's pot), and behind the player's start three pickups on a crate; the item
+// prefabs (Items/<AllItems name>) of the weapons and the drops the item jobs spawn.
 using System;
 using GameCook;
 using GameItems;
@@ -66,23 +66,12 @@ public static partial class Scenes
         var reach = g.player.GetComponentInChildren<PickupTrigger>();
         reach.spCollider.radius = reach.InteractRange;
 
-        // The world ahead of the start: three pickups on a crate, and on the way to it, on the left, a pot warmed by a lit
-        // campfire (the fire beyond the player's reach).
-        var crate = Kit.Obj("Crate", null, new Vector3(0, 0.65f, 8));
+        // Behind the start, clear of the world's paths: three pickups on a crate.
+        var crate = Kit.Obj("Crate", null, new Vector3(0, 0.65f, -8));
         crate.AddComponent<BoxCollider>().size = new Vector3(1.6f, 1.3f, 0.6f);
-        Pickup(Kit.Obj("Banana", null, new Vector3(-0.5f, 1.5f, 8)), true, AllItems.Banana, 2);
-        Pickup(Kit.Obj("Stone", null, new Vector3(0, 1.5f, 8)), true, AllItems.Stone, 3);
-        Pickup(Kit.Obj("Meat", null, new Vector3(0.5f, 1.5f, 8)), true, AllItems.Meat, 2);
-        var pot = Kit.Obj("CookingPot", null, new Vector3(-2.5f, 0, 3));
-        Kit.Add<CookingPot>(pot);
-        pot.AddComponent<Rigidbody>().isKinematic = true;
-        Trigger(pot, 5);
-        var fire = Kit.Obj("Campfire", null, new Vector3(-4.5f, 0, 3));
-        var flame = Kit.Obj("Fire", fire);
-        var life = Kit.Obj("LifeIndicator", fire);
-        life.SetActive(false);
-        Kit.Add<GameFire>(fire, "fire", true, "lifePoints", 600f, "light", fire.AddComponent<Light>(), "audio", fire.AddComponent<AudioSource>(),
-            "fireObject", flame, "lifeIndicator", life, "lifeMaterail", Material(life), "trigger", Trigger(fire, 2));
+        Pickup(Kit.Obj("Banana", null, new Vector3(-0.5f, 1.5f, -8)), true, AllItems.Banana, 2);
+        Pickup(Kit.Obj("Stone", null, new Vector3(0, 1.5f, -8)), true, AllItems.Stone, 3);
+        Pickup(Kit.Obj("Meat", null, new Vector3(0.5f, 1.5f, -8)), true, AllItems.Meat, 2);
     }
 
     /// <summary>A button per item type (ShowAll, ShowWeapon, ...) that lists the items of that type.</summary>
@@ -94,22 +83,6 @@ public static partial class Scenes
             string label = type == 0 ? "All" : type.ToString();
             Kit.Button(filters, "Show" + label, () => list((int)type), label);
         }
-    }
-
-    static BoxCollider Trigger(GameObject go, float size)
-    {
-        var box = go.AddComponent<BoxCollider>();
-        box.size = Vector3.one * size;
-        box.isTrigger = true;
-        return box;
-    }
-
-    static Renderer Material(GameObject go)
-    {
-        var r = go.AddComponent<MeshRenderer>();
-        r.sharedMaterial = new Material((Shader)null);
-        r.sharedMaterial.SetColor("_ColorNew", Color.white);
-        return r;
     }
 
     /// <summary>A thing that gives its item: tapped or used in reach when pickupable, else picked up after a drop's pause.</summary>
@@ -126,8 +99,8 @@ public static partial class Scenes
     }
 
     /// <summary>
-    /// Items/&lt;name&gt;: each weapon (held in the hand when equipped), the drops spawned by gathering (picked up by
-    /// themselves) and the WorkDesk; the icons shown over things in reach. Those another builder has made are kept.
+    /// Items/&lt;name&gt;: each weapon (held in the hand when equipped) and the drops spawned by gathering (picked up by
+    /// themselves). Those another builder has made are kept.
     /// </summary>
     static void ItemPrefabs()
     {
@@ -138,13 +111,5 @@ public static partial class Scenes
         foreach (var id in new[] { AllItems.Stone, AllItems.Wood, AllItems.Meat, AllItems.Banana })
             if (make("Items/" + id) is GameObject drop)
                 Pickup(drop, false, id, 2);
-        if (make("Items/WorkDesk") is GameObject desk)
-        {
-            Kit.Add<PlaceItem>(desk, "items", Items(AllItems.WorkDesk, 1), "destroy", new Behaviour[0], "addMeshColider", new GameObject[0], "activate", new GameObject[0]);
-            Kit.Add<GameWorkbench>(desk, "type", Workbench.WorkDesk);
-        }
-        foreach (var icon in new[] { IconPath.PickUpIcon, IconPath.FireIcon })
-            if (make(icon.ToString()) is GameObject go)
-                Material(go);
     }
 }

@@ -1,6 +1,6 @@
 // The world: in the locations the island and its shore, trees, rocks and plants to gather, a creature nest, a
 // campfire with a pot, a boat, a door and a build point; in GameScene the sea (GameWater) with its underwater and
-// oxygen UI, the fishing panels and rod line, the placing panel, and the prefabs these spawn (weapons, arrows, cork,
+// oxygen UI, the fishing panels and rod line, the placing panel, and the prefabs these spawn (the torch, arrows, cork,
 // constructions, interaction icons).
 using System.Collections.Generic;
 using AI;
@@ -33,10 +33,13 @@ public static partial class Scenes
         nest.AddComponent<CreepSpawnSpot>();
         Kit.Add<SmartAIGroup>(nest, "possibleCreeps", new[] { Creature("Boar", 60, 15), Creature("Wolf", 80, 20) });
 
-        // A campfire with a little fuel left and a pot beside it (a kinematic body, so the fire's trigger meets it).
+        // A campfire with a little fuel left and a pot beside it (a kinematic body, so the fire's trigger meets it); the
+        // pot's trigger is where the player can cook at it.
         Fire(Solid(root, "Campfire", new Vector3(-6, 0, 8), new Vector3(1, 0.4f, 1)), 60);
         var pot = Kit.Obj("CookingPot", root, new Vector3(-6, 0, 9));
-        pot.AddComponent<SphereCollider>().isTrigger = true;
+        var near = pot.AddComponent<SphereCollider>();
+        near.isTrigger = true;
+        near.radius = 2;
         pot.AddComponent<Rigidbody>().isKinematic = true;
         pot.AddComponent<CookingPot>();
 
@@ -188,15 +191,6 @@ public static partial class Scenes
         return panel;
     }
 
-    /// <summary>An item prefab, Items/&lt;name&gt;, holding its one item; null when another builder has made it already.</summary>
-    static GameObject ItemPrefab(string name, bool replace = false)
-    {
-        if (!replace && Resources.Load("Items/" + name) != null) return null;
-        var go = Kit.Prefab(name, "Items/" + name);
-        Kit.Add<DB_Core>(go, "items", One(name));
-        return go;
-    }
-
     /// <summary>The prefabs the world's jobs spawn, registered under their Resources paths.</summary>
     static void WorldPrefabs()
     {
@@ -207,15 +201,19 @@ public static partial class Scenes
             material.SetColor("_ColorNew", Color.white);
             Kit.Prefab(icon.ToString(), icon.ToString()).AddComponent<MeshRenderer>().sharedMaterial = material;
         }
-        foreach (var weapon in new[] { "WoodenAxe", "Axe", "WoodenPickaxe", "WoodenSpear", "Bow", "FishingRod" }) ItemPrefab(weapon);
-
-        // The torch is a fire in the hand: no trigger of its own to use it by, fuel for as long as it lasts.
-        var torch = ItemPrefab("Torch", true);
-        Fire(torch, 600).transform.Find("Warmth").GetComponent<Collider>().enabled = false;
+        // The torch (one of the items' weapon prefabs) is a fire in the hand: no trigger of its own to use it by, fuel for
+        // as long as it lasts.
+        var torch = (GameObject)Resources.Load("Items/Torch");
+        if (torch.GetComponent<GameFire>() == null)
+            Fire(torch, 600).transform.Find("Warmth").GetComponent<Collider>().enabled = false;
         // The arrow flies by its script, not by physics.
-        var arrow = ItemPrefab("MakeshiftWoodenArrows", true);
-        arrow.AddComponent<Rigidbody>().isKinematic = true;
-        Kit.Add<ArrowScript>(arrow, "trailRenderer", arrow.AddComponent<TrailRenderer>());
+        if (Resources.Load("Items/MakeshiftWoodenArrows") == null)
+        {
+            var arrow = Kit.Prefab("MakeshiftWoodenArrows", "Items/MakeshiftWoodenArrows");
+            Kit.Add<DB_Core>(arrow, "items", One(arrow.name));
+            arrow.AddComponent<Rigidbody>().isKinematic = true;
+            Kit.Add<ArrowScript>(arrow, "trailRenderer", arrow.AddComponent<TrailRenderer>());
+        }
 
         // Constructions; a floor stays a trigger to walk over, where the same-type check still finds it.
         var campfire = Construction("Campfire", new Vector3(1, 0.4f, 1), "isCheckDif", true, "rayOffSet", new Vector3(0, 0.2f, 0), "maxHeightDif", 0.5f);

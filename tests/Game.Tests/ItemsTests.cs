@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using CnControls;
 using GameCook;
 using GameItems;
 using UnityEngine;
@@ -16,8 +17,8 @@ public class ItemsTests
         Debug.onLog += (type, text) => logs.Add(text);
     }
 
-    /// <summary>A new game started from the menu; then the player walks ahead for some seconds (0.5 to the pot, 1.5 to the crate).</summary>
-    static void NewGame(float walk = 0)
+    /// <summary>A new game started from the menu.</summary>
+    static void NewGame()
     {
         Play.Setup("Tutorial");
         MySingleton.isCreative = false;
@@ -27,14 +28,25 @@ public class ItemsTests
         Play.Load("ContentManager", 2);
         GameHost.Command("click NewGame");
         GameHost.Run(1);
-        if (walk > 0)
-        {
-            GameHost.Command("axis Vertical 1");
-            GameHost.Run(walk);
-            GameHost.Command("axis Vertical 0");
-            GameHost.Run(0.5f);
-        }
         logs.Clear();
+    }
+
+    /// <summary>Turns with the touch pad to face the heading (degrees from ahead, clockwise), then walks for some seconds.</summary>
+    static void Go(float heading, float walk)
+    {
+        var player = PlayerStats.instance.transform;
+        for (int i = 0; i < 200; i++)
+        {
+            float turn = ((heading - player.eulerAngles.y) % 360 + 540) % 360 - 180;
+            if (System.Math.Abs(turn) < 0.5f) break;
+            CnInputManager.SetAxis("MouseTouchX", Mathf.Clamp(turn / 20, -1, 1));
+            GameHost.Run(0.02f);
+        }
+        CnInputManager.SetAxis("MouseTouchX", 0);
+        GameHost.Command("axis Vertical 1");
+        GameHost.Run(walk);
+        GameHost.Command("axis Vertical 0");
+        GameHost.Run(0.5f);
     }
 
     static int Count(AllItems id) { return InventoryDB.inventoryDB.GetRecord((int)id).count; }
@@ -105,7 +117,8 @@ public class ItemsTests
     [Fact]
     public void PickupsInReachAreUsedOrTapped()
     {
-        NewGame(1.5f);
+        NewGame();
+        Go(180, 1.5f);
         Assert.True(Shown("Use"));
         Assert.Equal(3, PickupTrigger.instance.icons.Count);
         GameHost.Command("click Use");
@@ -212,10 +225,14 @@ public class ItemsTests
     [Fact]
     public void CookingAtAHotPotTakesTheIngredientsAndCoolsIt()
     {
-        NewGame(0.5f);
+        NewGame();
+        // Past the tree on the left to the location's campfire, which stops the walk; lit by Use, it warms the pot beside it.
+        Go(-50, 2);
+        Go(0, 1);
+        GameHost.Command("click Use");
         Give(AllItems.Meat, 1);
         var pot = Object.FindObjectOfType<CookingPot>();
-        GameHost.Run(6);
+        GameHost.Run(8);
         GameHost.Command("click Menu");
         GameHost.Command("click TabButtons/Cooking");
         float shown = float.Parse(Text("CookingTab/Temperature"), System.Globalization.CultureInfo.InvariantCulture);

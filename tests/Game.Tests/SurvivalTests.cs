@@ -5,7 +5,6 @@ using System.Linq;
 using AppodealAds.Unity.Api;
 using GameItems;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -28,7 +27,6 @@ public class SurvivalTests : IDisposable
     public void Dispose()
     {
         Debug.onLog -= listen;
-        SceneManager.sceneLoaded -= AddCraftManager;
         MySingleton.isCreative = false;
         Appodeal.videoLoaded = true;
         UM_BillingClient.answerPaidForTests = false;
@@ -36,29 +34,17 @@ public class SurvivalTests : IDisposable
         LocationLoader.forceLow = false;
     }
 
-    /// <summary>Starts the app (offline) and a new game from the menu, as a user does.</summary>
+    /// <summary>Starts the app (offline, with the balance data of an earlier download) and a new game from the menu, as a user does.</summary>
     static void NewGame()
     {
         Play.Setup("Tutorial");
+        File.Copy(AppContext.BaseDirectory + "../../../../../stubs/content-server/AssetBundles18/ItemSources", Application.persistentDataPath + "/ItemSources");
         ContentManager.isStarted = false;
         ContentManager.conected = true;
         MySingleton.levelToload = "";
-        SceneManager.sceneLoaded -= AddCraftManager;
-        SceneManager.sceneLoaded += AddCraftManager;
         Play.Load("ContentManager", 2);
         GameHost.Command("click NewGame");
         GameHost.Run(2);
-    }
-
-    /// <summary>GameScene's craft panel (the items area's) for this branch's builds that lack it: what rewards and saves reach.</summary>
-    static void AddCraftManager(Scene scene, LoadSceneMode mode)
-    {
-        if (scene.name != "GameScene" || CraftManager.instance) return;
-        var c = Kit.Obj("Craft", GameHost.Find("PlayerCanvas"));
-        Kit.Add<CraftManager>(c, "nameRes", Kit.Text(c, "Name"), "icon", Kit.Image(c, "Icon"), "craftRoot", Kit.Obj("Slots", c).transform,
-            "recepieRoot", Kit.Obj("Recipe", c).transform, "craftIndicator", Kit.Image(c, "Indicator"), "craftFill", Kit.Image(c, "Fill"),
-            "craftTextTime", Kit.Text(c, "Time"), "craftButton", Kit.Obj("Craft", c), "multiplier", 1,
-            "multiplierText", Kit.Text(c, "Multiplier"), "craftTimeText", Kit.Text(c, "CraftTime"));
     }
 
     static PlayerStats Player { get { return PlayerStats.instance; } }
@@ -247,7 +233,7 @@ public class SurvivalTests : IDisposable
         Assert.Equal(5, CraftManager.instance.enabledWorkbenches);
         Assert.InRange(Player.health_Level, 298, 300);
         Assert.True((Player.transform.position - new Vector3(2, 0, 7)).magnitude < 0.1f);
-        var placed = UnityEngine.Object.FindObjectsOfType<PlaceItem>().Single();
+        var placed = UnityEngine.Object.FindObjectsOfType<PlaceItem>().Single(p => p.name.StartsWith("Crate"));
         Assert.Equal(new Vector3(3, 0, 4), placed.transform.position);
         Assert.Equal(90, placed.transform.eulerAngles.y, 1);
 

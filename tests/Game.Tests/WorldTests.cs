@@ -326,7 +326,6 @@ public class WorldTests
     public void BuildingRefusesOverlapsAndWallsOffABuildPointAndUnlocksAWorkbench()
     {
         NewGame((AllItems.WoodenFloor, 2), (AllItems.Wall, 1), (AllItems.WorkDesk, 1));
-        if (CraftManager.instance == null) Kit.Add<CraftManager>(Kit.Obj("CraftManager"));
         LookAt(new Vector3(0, 0, -5));
         Inventory(AllItems.WoodenFloor, "Place");
         Do("click Accept");
@@ -494,6 +493,7 @@ public class WorldTests
         Assert.Equal(60, Camera.main.transform.eulerAngles.x, 1);
         Do("axis MouseTouchY 1");
         Run(3);
+        Do("axis MouseTouchY 0");
         Assert.Equal(315, Camera.main.transform.eulerAngles.x, 1);
     }
 
@@ -532,6 +532,7 @@ public class WorldTests
 
         Play.Setup();
         Do("axis MouseTouchY 0");
+        Do("button Jump up");
         Kit.Obj("Ground", null, new Vector3(0, -0.5f, 0)).AddComponent<BoxCollider>().size = new Vector3(100, 1, 100);
         var player = Kit.Obj("Player");
         player.AddComponent<CharacterController>().center = new Vector3(0, 1, 0);
