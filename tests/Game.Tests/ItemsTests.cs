@@ -20,14 +20,7 @@ public class ItemsTests
     /// <summary>A new game started from the menu.</summary>
     static void NewGame()
     {
-        Play.Setup("Tutorial");
-        MySingleton.isCreative = false;
-        LocationLoader.forceLow = false;
-        ContentManager.isStarted = false;
-        MySingleton.levelToload = "";
-        Play.Load("ContentManager", 2);
-        GameHost.Command("click NewGame");
-        GameHost.Run(1);
+        Play.NewGame();
         logs.Clear();
     }
 

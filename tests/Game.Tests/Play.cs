@@ -28,6 +28,22 @@ static class Play
         foreach (var key in prefs) PlayerPrefs.SetInt(key, 1);
     }
 
+    /// <summary>A new game started from the menu ("Tutorial" stored), booted through ContentManager, with the
+    /// balance data that ContentManager downloads.</summary>
+    public static void NewGame(float seconds = 1)
+    {
+        Setup("Tutorial");
+        File.Copy(Path.Combine(Root, "stubs/content-server/AssetBundles18/ItemSources"), Application.persistentDataPath + "/ItemSources");
+        MySingleton.isCreative = LocationLoader.forceLow = false;
+        ContentManager.isStarted = false;
+        MySingleton.levelToload = "";
+        Load("ContentManager", 2);
+        GameHost.Command("click NewGame");
+        GameHost.Run(seconds);
+    }
+
+    static readonly string Root = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../.."));
+
     /// <summary>The scenes loaded from now on, in order.</summary>
     public static List<string> RecordLoads()
     {
@@ -46,7 +62,7 @@ static class Play
     /// <summary>Runs the content server stand-in (python's static file server) on the test port.</summary>
     public static IDisposable ContentServer()
     {
-        string dir = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../../stubs/content-server"));
+        string dir = Path.Combine(Root, "stubs/content-server");
         var p = System.Diagnostics.Process.Start("python3", $"-m http.server {ServerPort} --bind 127.0.0.1 --directory {dir}");
         for (int i = 0; i < 50; i++)
         {

@@ -37,14 +37,7 @@ public class SurvivalTests : IDisposable
     /// <summary>Starts the app (offline, with the balance data of an earlier download) and a new game from the menu, as a user does.</summary>
     static void NewGame()
     {
-        Play.Setup("Tutorial");
-        File.Copy(AppContext.BaseDirectory + "../../../../../stubs/content-server/AssetBundles18/ItemSources", Application.persistentDataPath + "/ItemSources");
-        ContentManager.isStarted = false;
-        ContentManager.conected = true;
-        MySingleton.levelToload = "";
-        Play.Load("ContentManager", 2);
-        GameHost.Command("click NewGame");
-        GameHost.Run(2);
+        Play.NewGame(2);
     }
 
     static PlayerStats Player { get { return PlayerStats.instance; } }

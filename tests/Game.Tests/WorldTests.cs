@@ -18,15 +18,10 @@ public class WorldTests
     /// <summary>A new game in GameScene from the menu, the balance data downloaded, with these items in the inventory.</summary>
     static void NewGame(params (AllItems item, int count)[] items)
     {
-        Play.Setup("Tutorial");
-        File.Copy(AppContext.BaseDirectory + "../../../../../stubs/content-server/AssetBundles18/ItemSources", Application.persistentDataPath + "/ItemSources");
-        MySingleton.isCreative = LocationLoader.forceLow = false;
         Steer(0, 0, 0);
         CnInputManager.SetButton("Attack", false);
         CnInputManager.SetButton("Jump", false);
-        Play.Load("MainMenu", 0.1f);
-        Do("click NewGame");
-        Run(1);
+        Play.NewGame();
         foreach (var i in items) InventoryDB.inventoryDB.AddItem((int)i.item, i.count);
         logs.Clear();
     }
