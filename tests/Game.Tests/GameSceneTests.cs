@@ -13,23 +13,12 @@ public class GameSceneTests
     [InlineData(true, 99)]
     public void NewGameMakesTheInventoryAndTheJoystickMovesThePlayer(bool creative, int count)
     {
-        Environment.SetEnvironmentVariable("GAME_DATA", Directory.CreateTempSubdirectory().FullName);
-        GameHost.Setup();
-        // The balance data ContentManager downloads at boot, which the location's resources read.
-        File.Copy(Path.Combine(AppContext.BaseDirectory, "../../../../../stubs/content-server/AssetBundles18/ItemSources"), Application.persistentDataPath + "/ItemSources");
         var failures = new List<string>();
         Action<LogType, string> listen = (type, text) => { if (type == LogType.Exception) failures.Add(text); };
         Debug.onLog += listen;
         try
         {
-            PlayerPrefs.SetInt("Tutorial", 1);
-            MySingleton.isCreative = false;
-            LocationLoader.forceLow = false;
-            SceneManager.LoadScene("MainMenu", LoadSceneMode.Single);
-            GameHost.Run(0.1f);
-            GameHost.Command("toggle Creative " + (creative ? "on" : "off"));
-            GameHost.Command("click NewGame");
-            GameHost.Run(1);
+            Play.NewGame(1, creative);
             Assert.Equal(new[] { "GameScene", "HighLocation" }, Engine.LoadedScenes);
 
             var rows = InventoryDB.inventoryDB._connection.Table<InventoryDB_Record>().ToList();

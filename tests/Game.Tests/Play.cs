@@ -30,7 +30,7 @@ static class Play
 
     /// <summary>A new game started from the menu ("Tutorial" stored), booted through ContentManager, with the
     /// balance data that ContentManager downloads.</summary>
-    public static void NewGame(float seconds = 1)
+    public static void NewGame(float seconds = 1, bool creative = false)
     {
         Setup("Tutorial");
         File.Copy(Path.Combine(Root, "stubs/content-server/AssetBundles18/ItemSources"), Application.persistentDataPath + "/ItemSources");
@@ -38,6 +38,7 @@ static class Play
         ContentManager.isStarted = false;
         MySingleton.levelToload = "";
         Load("ContentManager", 2);
+        if (creative) GameHost.Command("toggle Creative on");
         GameHost.Command("click NewGame");
         GameHost.Run(seconds);
     }
