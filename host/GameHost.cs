@@ -59,23 +59,29 @@ public static class GameHost
         var a = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
         if (a.Length == 0) return true;
         float F(int i) { return float.Parse(a[i], CultureInfo.InvariantCulture); }
-        switch (a[0])
+        // A script's exception is logged and the game goes on, as in the Unity player.
+        try
         {
-            case "wait": Run(F(1)); return !Engine.quitRequested;
-            case "quit": Application.Quit(); return false;
-            case "screen": Console.Write(Screen()); return true;
-            case "click":
-                var b = Control<Button>(a[1]);
-                if (b != null && b.interactable) b.onClick.Invoke();
-                break;
-            case "toggle": var t = Control<Toggle>(a[1]); if (t != null) t.isOn = a[2] == "on"; break;
-            case "slider": var s = Control<Slider>(a[1]); if (s != null) s.value = F(2); break;
-            case "dropdown": var d = Control<Dropdown>(a[1]); if (d != null) d.value = (int)F(2); break;
-            case "axis": CnInputManager.SetAxis(a[1], F(2)); break;
-            case "button": CnInputManager.SetButton(a[1], a[2] == "down"); break;
-            case "tap": UserControl.Instance.OnTap(new Vector2(F(1), F(2))); break;
-            default: Console.WriteLine("unknown command: " + a[0]); return true;
+            switch (a[0])
+            {
+                case "wait": Run(F(1)); return !Engine.quitRequested;
+                case "quit": Application.Quit(); return false;
+                case "screen": Console.Write(Screen()); return true;
+                case "click":
+                    var b = Control<Button>(a[1]);
+                    if (b != null && b.interactable) b.onClick.Invoke();
+                    break;
+                case "toggle": var t = Control<Toggle>(a[1]); if (t != null) t.isOn = a[2] == "on"; break;
+                case "slider": var s = Control<Slider>(a[1]); if (s != null) s.value = F(2); break;
+                case "dropdown": var d = Control<Dropdown>(a[1]); if (d != null) d.value = (int)F(2); break;
+                case "axis": CnInputManager.SetAxis(a[1], F(2)); break;
+                case "button": CnInputManager.SetButton(a[1], a[2] == "down"); break;
+                case "tap": UserControl.Instance.OnTap(new Vector2(F(1), F(2))); break;
+                case "pause": Engine.SendMessageToAll("OnApplicationPause", a[1] == "on"); break;
+                default: Console.WriteLine("unknown command: " + a[0]); return true;
+            }
         }
+        catch (Exception e) { Debug.LogException(e); }
         Run(settle);
         return !Engine.quitRequested;
     }

@@ -197,8 +197,6 @@ public class DataService {
     /// The constructor makes sure the base file is in place before opening a connection. The path
     /// it logs is the file the connection actually uses.
     /// </summary>
-    public DataService(string DatabaseName) : this(DatabaseName, "") { }
-
     public DataService(string DatabaseName, string ID){
         dbPath = SetDataBasePath(DatabaseName);
         // ID is appended straight onto the file path with no separator, so each ID opens its own
@@ -207,6 +205,11 @@ public class DataService {
         _connection = new SQLiteConnection(dbPath+ID, SQLiteOpenFlags.ReadWrite | SQLiteOpenFlags.Create, false);
         Debug.Log("Final PATH: " + dbPath + ID);
     }
+
+    /// <summary>
+    /// Opens the shipped database itself, with no ID.
+    /// </summary>
+    public DataService(string DatabaseName) : this(DatabaseName, "") { }
 
 
     public void Close () {

@@ -239,8 +239,8 @@ public class PlacingItemSystem : MonoBehaviour {
     }
 
     /// <summary>
-    /// Does nothing unless placement is running. With add true, the one unit taken by Place or
-    /// AcceptPlaceItem is given back.
+    /// Does nothing unless placement is running, else ends it on the game screen. With add true,
+    /// the one unit taken by Place or AcceptPlaceItem is given back.
     /// </summary>
     public void TurnOff(bool add = true) {
         if (this._placing == null) {
@@ -248,6 +248,7 @@ public class PlacingItemSystem : MonoBehaviour {
         }
 
         InterfaceController.Instance.LockAttack(false);
+        InterfaceController.Instance.SetActivePanel(0);
 
         StopCoroutine(_placing);
         _placing = null;

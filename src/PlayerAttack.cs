@@ -135,13 +135,15 @@ public class PlayerAttack : MonoBehaviour {
     }
 
     /// <summary>
-    /// The out-of-arrows check only shows a tip; the shot still proceeds. Only animals can be
-    /// targeted, and wear is charged before the draw.
+    /// Without arrows only a tip shows and nothing is shot. Only animals can be targeted, and
+    /// wear is charged before the draw.
     /// </summary>
     IEnumerator BowAttack(RaycastHit[] hits) {
+        RefreshArrows();
         if (InventoryDB.inventoryDB.GetRecord((int)GameItems.AllItems.MakeshiftWoodenArrows).count <= 0) {
             EventManager.Instance.SetTip("Not enough arrows.");
             Debug.Log("Недостаточно стрел");
+            yield break;
         }
 
         Debug.Log("BowAttack");
@@ -205,6 +207,7 @@ public class PlayerAttack : MonoBehaviour {
         // The arrow is spent only on release, after the draw; stopping the coroutine earlier
         // leaves the field of view zoomed.
         InventoryDB.inventoryDB.RemoveItem(GameItems.DB_Core.ItemToId(GameItems.AllItems.MakeshiftWoodenArrows), 1);
+        RefreshArrows();
 
         Vector3 temp = currentArrow.transform.position;
         currentArrow.transform.position = temp;

@@ -17,7 +17,7 @@ public class SaveController : MonoBehaviour
     public static SaveController instance;
 
     /// <summary>
-    /// Placed objects kept in the save.
+    /// Placed objects kept in the save, with MatrixManager's pieces.
     /// </summary>
     public List<GameObject> objects = new List<GameObject>();
 
@@ -128,7 +128,9 @@ public class SaveController : MonoBehaviour
         keys[GameItems.CraftManager.workbanckKey] = GameItems.CraftManager.instance.enabledWorkbenches.ToString();
         keys["Player"] = Join(position.x, position.y, position.z, player.health_Level, player.eat_Level, player.water_Level, player.warm_Level);
         keys["Equip"] = string.Join(",", EquipSystem.Instance.equipedItems.Values.Select(id => id.ToString()).ToArray());
-        keys["Objects"] = string.Join(";", objects.Where(o => o != null && o.activeInHierarchy).Select(o => Join(
+        // The pieces snapped onto build points are kept with the placed objects, where they stand.
+        var pieces = MatrixManager.instance.matrices.Values.SelectMany(m => m.Keys).Select(p => p.gameObject);
+        keys["Objects"] = string.Join(";", objects.Concat(pieces).Where(o => o != null && o.activeInHierarchy).Select(o => Join(
             o.GetComponent<GameItems.PlaceItem>().items[0].id, o.transform.position.x, o.transform.position.y, o.transform.position.z,
             o.transform.eulerAngles.x, o.transform.eulerAngles.y, o.transform.eulerAngles.z)).ToArray());
         WriteSlot(keys, MySingleton.saveID);

@@ -26,7 +26,8 @@ public static partial class Scenes
         var db = UnityEngine.Object.FindObjectOfType<InventoryDB>();
         Filters(iface.InventroyTab, db.CreatingInventorySlots);
 
-        // Craft tab: the craft list by type, the chosen item's recipe, and the craft's progress with Cancel and Skip.
+        // Craft tab: the craft list by type, the chosen item's recipe, and the craft's progress with Cancel, Skip (for gold)
+        // and SkipVideo.
         var tab = iface.PlayerTabs[0];
         var info = Kit.Obj("Info", tab);
         var progress = Kit.Image(tab, "Progress");
@@ -43,6 +44,7 @@ public static partial class Scenes
         Kit.Button(craftButton, "CraftItem", craft.CraftItem, "Craft");
         Kit.Button(progress.gameObject, "CancelCraft", craft.Cancel, "Cancel");
         Kit.Button(progress.gameObject, "Skip", craft.SkipForGold, "Skip for gold");
+        Kit.Button(progress.gameObject, "SkipVideo", () => AdvertiseService.Instance.ShowRewardedVideo(3), "Skip for video");
         iface.PlayerCanvas.transform.Find("TabButtons/Craft").GetComponent<Button>().onClick.AddListener(() => craft.CreatSlots(0));
 
         // Cooking tab: the nearest pot's temperature, a button per recipe, the chosen recipe and Cook.

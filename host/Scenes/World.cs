@@ -1,7 +1,7 @@
 // The world: in the locations the island and its shore, trees, rocks and plants to gather, a creature nest, a
 // campfire with a pot, a boat, a door and a build point; in GameScene the sea (GameWater) with its underwater and
 // oxygen UI, the fishing panels and rod line, the placing panel, and the prefabs these spawn (the torch, arrows, cork,
-// constructions, interaction icons).
+// constructions, interaction icons, a tree's notch).
 using System.Collections.Generic;
 using AI;
 using Fishing;
@@ -16,8 +16,9 @@ public static partial class Scenes
 
     static partial void LocationWorld(GameObject root, bool low)
     {
-        // The ground is the sea floor, 2 m down; the island stands on it up to the shore, with steps down into the sea.
-        root.transform.Find("Terrain").position = new Vector3(0, -2.5f, 0);
+        // The ground is the sea floor, 2 m down, from the last step on; the island stands up to the shore, with steps
+        // down into the sea (no floor under them, so walking up them finds only their tops).
+        root.transform.Find("Terrain").position = new Vector3(0, -2.5f, shore + 9 + 500);
         Solid(root, "Island", new Vector3(0, -1, shore / 2 - 250), new Vector3(1000, 2, 500 + shore), true);
         for (int i = 1; i < 10; i++)
             Solid(root, "Step" + i, new Vector3(0, -1 - 0.1f * i, shore + i - 0.5f), new Vector3(1000, 2 - 0.2f * i, 1), true);
@@ -103,11 +104,11 @@ public static partial class Scenes
         pull.SetActive(false);
         swipe.SetActive(false);
 
-        // Placing: Accept and Cancel on the placing panel; Cancel also goes back to the game screen.
+        // Placing: Accept and Cancel on the placing panel.
         var placing = canvas.transform.Find("PlacingCanvas").gameObject;
         var system = Kit.Add<PlacingItemSystem>(canvas, "itemIcon", Kit.Image(placing, "Icon"), "itemText", Kit.Text(placing, "Name"));
         Kit.Button(placing, "Accept", system.AcceptPlaceItem, "Accept");
-        Kit.Button(placing, "Cancel", () => { system.CancelPlaceItem(); InterfaceController.Instance.SetActivePanel(0); }, "Cancel");
+        Kit.Button(placing, "Cancel", system.CancelPlaceItem, "Cancel");
     }
 
     /// <summary>An object with a box collider that stands on its position, or is centred on it (centred true).</summary>
@@ -206,6 +207,13 @@ public static partial class Scenes
         var torch = (GameObject)Resources.Load("Items/Torch");
         if (torch.GetComponent<GameFire>() == null)
             Fire(torch, 600).transform.Find("Warmth").GetComponent<Collider>().enabled = false;
+        // The notch a hit leaves on a tree, in one of its looks.
+        if (Resources.Load("Serif") == null)
+        {
+            var serif = Kit.Prefab("Serif", "Serif");
+            Kit.Add<SerifController>(serif, "_render", serif.AddComponent<MeshRenderer>(), "_transform", serif.transform,
+                "_materials", new[] { new Material((Shader)null), new Material((Shader)null) });
+        }
         // The arrow flies by its script, not by physics.
         if (Resources.Load("Items/MakeshiftWoodenArrows") == null)
         {

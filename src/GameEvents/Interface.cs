@@ -9,8 +9,7 @@ namespace GameEvents
 namespace GameItems
 {
     /// <summary>
-    /// Contract for inventory items: id, type, resource name, count and conversion to an inventory
-    /// record.
+    /// An item and how many of it: id, AllItems name, count, and rate, the chance that it drops.
     /// </summary>
     [System.Serializable]
     public class Item

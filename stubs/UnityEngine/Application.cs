@@ -95,7 +95,7 @@ namespace UnityEngine
         public static void LogError(object message) { Write(LogType.Error, message); }
         public static void LogWarning(object message) { Write(LogType.Warning, message); }
         public static void LogWarningFormat(string format, params object[] args) { Write(LogType.Warning, string.Format(format, args)); }
-        internal static void LogException(Exception e) { Write(LogType.Exception, e); }
+        public static void LogException(Exception e) { Write(LogType.Exception, e); }
         /// <summary>No rendering: nothing to draw.</summary>
         public static void DrawLine(Vector3 start, Vector3 end) { }
 

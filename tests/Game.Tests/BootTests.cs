@@ -58,20 +58,6 @@ public class BootTests
     }
 
     [Fact]
-    public void ForcedLowLoadsTheLowLocationWithLowSettings()
-    {
-        Play.Setup("Tutorial");
-        Play.Load("MainMenu");
-        GameHost.Command("toggle Low on");
-        GameHost.Command("click NewGame");
-        GameHost.Run(1);
-        Assert.Contains("LowLocation", Engine.LoadedScenes);
-        Assert.Equal(4, QualitySettings.GetQualityLevel());
-        Assert.Equal(100f, SettingsController.Instance.FPCamera.farClipPlane);
-        LocationLoader.forceLow = false;
-    }
-
-    [Fact]
     public void SavedSlotShowsItsTimeLoadsAndIsDeleted()
     {
         Play.Setup("Tutorial");

@@ -139,15 +139,16 @@ public class SurvivalTests : IDisposable
         GameHost.Command("click Heal");
         Assert.InRange(Player.health_Level, 390, 400);
 
-        // 3 finishes the running craft, 4 crafts without the ingredients.
+        // 3 (the craft progress's SkipVideo) finishes the running craft, 4 crafts without the ingredients.
         int axe = (int)AllItems.WoodenAxe;
         GameHost.Command("click Menu");
+        GameHost.Command("click TabButtons/Craft");
         CraftManager.instance.SetInfo(axe);
         foreach (var r in InventoryDB.craftDB.GetTableData(AllItems.WoodenAxe)) InventoryDB.inventoryDB.AddItem(r.id, r.count);
         CraftManager.instance.CraftItem();
         GameHost.Run(1);
         Assert.Equal(0, InventoryDB.inventoryDB.GetRecord(axe).count);
-        AdvertiseService.Instance.ShowRewardedVideo(3);
+        GameHost.Command("click Progress/SkipVideo");
         Assert.Equal(1, InventoryDB.inventoryDB.GetRecord(axe).count);
         AdvertiseService.Instance.ShowRewardedVideo(4);
         Assert.Equal(2, InventoryDB.inventoryDB.GetRecord(axe).count);
@@ -232,7 +233,7 @@ public class SurvivalTests : IDisposable
 
         // Pausing and quitting write the slot; a game that is over keeps the last living state.
         File.Delete(slot);
-        Engine.SendMessageToAll("OnApplicationPause", true);
+        GameHost.Command("pause on");
         Assert.True(File.Exists(slot));
         File.Delete(slot);
         Assert.False(GameHost.Command("quit"));

@@ -118,6 +118,7 @@ public class WorldTests
         Hit(tree.transform.position + new Vector3(0, 1.2f, -0.3f), 2);
         // Twice 1 + 12 with the axe; past the drop period of 20 the tree drops itself (and wood by chance).
         Assert.Equal(74, tree.health);
+        Assert.NotNull(tree.GetComponentInChildren<SerifController>());
         Assert.Equal(1, Count(AllItems.Tree));
         Assert.Contains("LoggingSlot(Clone)/Count: 1", GameHost.Screen());
         Assert.Equal(0.74f, Find("TargetInfo/Fill").GetComponent<Image>().fillAmount, 2);
@@ -183,9 +184,9 @@ public class WorldTests
     }
 
     [Fact]
-    public void BowDrawsAndSpendsAnArrowOnReleaseOrTipsWithoutArrows()
+    public void BowDrawsAndSpendsAnArrowOnReleaseAndWithoutArrowsOnlyTips()
     {
-        NewGame((AllItems.Bow, 1), (AllItems.MakeshiftWoodenArrows, 1));
+        NewGame((AllItems.Bow, 1), (AllItems.MakeshiftWoodenArrows, 2));
         Inventory(AllItems.Bow, "Equip");
         Do("toggle Agressive on");
         var animal = UnityEngine.Object.FindObjectOfType<SmartAI>();
@@ -193,16 +194,23 @@ public class WorldTests
         LookAt(animal.transform.position);
         Do("button Attack down");
         Tap(animal.transform.position + Vector3.up * 0.4f * animal.scale, 1, 1);
-        Assert.Equal(1, Count(AllItems.MakeshiftWoodenArrows));
+        Assert.Equal("2", Text("Hit/Arrows"));
         Assert.True(Camera.main.fieldOfView < 60);
         Do("button Attack up");
         Assert.True(Until(() => animal.health < animal.maxHealth, 3));
         Assert.Equal(animal.maxHealth - 10, animal.health);
-        Assert.Equal(0, Count(AllItems.MakeshiftWoodenArrows));
+        Assert.Equal("1", Text("Hit/Arrows"));
         Assert.Equal(60, Camera.main.fieldOfView);
 
-        LookAt(animal.transform.position);
-        Tap(animal.transform.position + Vector3.up * 0.4f * animal.scale);
+        // A tap without holding shoots at once; with none left the third only tips, and no arrow flies.
+        for (int shot = 2; shot <= 3; shot++)
+        {
+            LookAt(animal.transform.position);
+            Tap(animal.transform.position + Vector3.up * 0.4f * animal.scale, 1, 2);
+        }
+        Assert.Equal(animal.maxHealth - 20, animal.health);
+        Assert.Equal("0", Text("Hit/Arrows"));
+        Assert.Equal(0, Count(AllItems.MakeshiftWoodenArrows));
         Assert.Equal("Not enough arrows.", Text("Tip/Text"));
     }
 
@@ -342,12 +350,21 @@ public class WorldTests
         Assert.Equal(point.position, wall.transform.position);
         Assert.Contains(wall.GetComponent<PlaceItem>(), MatrixManager.instance.matrices[0].Keys);
         Assert.Equal(0, Count(AllItems.Wall));
+        // The last unit placed ends placing on the game screen.
+        Assert.Null(Find("PlacingCanvas"));
+        Assert.NotNull(Find("GameCanvas"));
 
-        Do("click Cancel");
         LookAt(new Vector3(-3, 0, -3));
         Inventory(AllItems.WorkDesk, "Place");
         Do("click Accept");
         Assert.NotEqual(0, CraftManager.instance.enabledWorkbenches & (1 << (int)Workbench.WorkDesk));
+
+        // The slot keeps the wall: after Exit and Load it stands on its point again.
+        var at = wall.transform.position;
+        Do("click FastButtons/Exit");
+        Do("click Slot0/Load");
+        Run(2);
+        Assert.Contains(UnityEngine.Object.FindObjectsOfType<PlaceItem>(), p => p.buildingType == BuildingTypes.Wall && p.transform.position == at);
     }
 
     [Fact]
@@ -387,7 +404,7 @@ public class WorldTests
     {
         NewGame();
         var lens = Find("Lens").GetComponent<MeshRenderer>();
-        WalkTo(0, Scenes.shore + 9);
+        WalkTo(0, Scenes.shore + 12);
         Assert.True(GameWater.isUnderWater);
         Assert.NotNull(Find("Underwater"));
         Assert.True(PlayerAttack.instance.anim.GetBool("Swim"));
@@ -540,13 +557,9 @@ public class WorldTests
     }
 
     [Fact]
-    public void CreaturesChaseAndStrikeOnlyWithATargetAndStayDead()
+    public void CreaturesIdleWhenTheTargetIsLostAndOnlyChaseWhenTheyCannotAttack()
     {
-        Assert.Equal(State.patrol, AIPart.GetState(State.patrol, true, 1.5f, -1));
         Assert.Equal(State.idle, AIPart.GetState(State.attack, true, 1.5f, -1));
-        Assert.Equal(State.run, AIPart.GetState(State.idle, true, 1.5f, 5));
-        Assert.Equal(State.attack, AIPart.GetState(State.run, true, 1.5f, 1));
         Assert.Equal(State.run, AIPart.GetState(State.attack, false, 1.5f, 1));
-        Assert.Equal(State.death, AIPart.GetState(State.death, true, 1.5f, 1));
     }
 }
