@@ -138,10 +138,11 @@ public class EquipSystem : MonoBehaviour
 		var hand = item.hand != EquipHand.Left ? rightHand : leftHand;
 
 		// The prefab is loaded by item name from Resources/Items; if spawning fails the slot entry
-		// is rolled back.
+		// is rolled back and the item goes back to the inventory.
 		_weaponEquiped = SmartPool.Instance.Spawn((Resources.Load ("Items/" + DB_Core.IdToName (id)) as GameObject), hand.position, hand.rotation);
 		if(!_weaponEquiped){
 			equipedItems.Remove(item.equip);
+			InventoryDB.inventoryDB.AddItem(id, 1);
 			return;
 		}
 		
@@ -205,6 +206,7 @@ public class EquipSystem : MonoBehaviour
 		Interface_AttackButton.instance.Disable();
 		
 		SmartPool.Instance.Despawn(_weaponEquiped.gameObject);
+		_weaponEquiped = null;
 
 	}
 	/// <summary>
@@ -213,8 +215,9 @@ public class EquipSystem : MonoBehaviour
 	/// </summary>
 	public void DestroyWeapon(){
 		PlayerAttack.instance.anim.SetFloat("Armed", 0f);
-		GameWater.instance.GetComponent<DB_Core>().isPickupAble = 	 false;
+		db_item.isPickupAble = 	 false;
 		PlayerAttack.instance.addDamage = 0;
+		PlayerAttack.instance.attackRange = 0;
 		PlayerAttack.instance.damageType = DamageType.Null;
 		PlayerAttack.instance.weaponType = WeaponType.Null;
 		

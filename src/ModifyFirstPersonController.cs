@@ -100,16 +100,14 @@ public class ModifyFirstPersonController : MonoBehaviour
         {
             _moveDir.y = 0f;
         }
-        // Must be read before the landing check below; because it is assigned just above, that
-        // check never sees a change within this frame.
-        _previouslyGrounded = _characterController.isGrounded;
-
         if (!_previouslyGrounded && _characterController.isGrounded)
         {
             PlayLandingSound();
             _moveDir.y = 0f;
             _jumping = false;
         }
+        // Assigned after the landing check, so that check compares with the previous frame.
+        _previouslyGrounded = _characterController.isGrounded;
 
 		if (!isLock)
 		{

@@ -273,8 +273,8 @@ public class PlayerAttack : MonoBehaviour {
             }
 
             {
-                float actWeightPosLH = this.attackHelper.solver.rightHandEffector.positionWeight;
-                this.attackHelper.solver.rightHandEffector.positionWeight = Mathf.Lerp(actWeightPosLH, 0f, 5f * Time.deltaTime);
+                float actWeightPosLH = this.attackHelper.solver.leftHandEffector.positionWeight;
+                this.attackHelper.solver.leftHandEffector.positionWeight = Mathf.Lerp(actWeightPosLH, 0f, 5f * Time.deltaTime);
             }
 
             {
@@ -322,7 +322,7 @@ public class PlayerAttack : MonoBehaviour {
 
             IkWeight = Mathf.Lerp(IkWeight, 1f, 2f * Time.deltaTime);
             this.attackHelper.solver.rightHandEffector.rotationWeight = IkWeight;
-            this.attackHelper.solver.rightHandEffector.rotationWeight = IkWeight;
+            this.attackHelper.solver.leftHandEffector.positionWeight = IkWeight;
             this.attackHelper.solver.rightHandEffector.positionWeight = IkWeight;
 
             this.attackHelper.solver.leftHandEffector.rotationWeight = IkWeight;
@@ -358,21 +358,19 @@ public class PlayerAttack : MonoBehaviour {
         anim.SetFloat("Fishing", 1);
         RaycastHit hit;
 
-        // Casts down from a point 4 units ahead and 2 up; with no hit at all isFishing stays true
-        // and fishing stays blocked.
-        if (Physics.Raycast(transform.position + transform.forward * 4 + transform.up * 2, -Vector3.up, out hit)) {
-            if (hit.collider.GetComponent<GameWater>()) {
-                yield return new WaitForSeconds(1.5f);
-                this._audioSource.PlayOneShot(BowShoot[UnityEngine.Random.Range(0, BowShoot.Length)], MySingleton.Instance.masterVolume);
-                EventManager.Instance.OnStartFishing();
-                // Fishing IK takes over the arms until FinishFishing hands them back.
-                this.fishingHelper.enabled = true;
-                this.attackHelper.enabled = false;
-            } else {
-                EventManager.Instance.SetTip("You cant`t go fishing here");
-                anim.SetFloat("Fishing", 0);
-                StartCoroutine(FishingDelay());
-            }
+        // Casts down from a point 4 units ahead and 2 up; no water there, or no hit at all, gives
+        // the tip and the delay.
+        if (Physics.Raycast(transform.position + transform.forward * 4 + transform.up * 2, -Vector3.up, out hit) && hit.collider.GetComponent<GameWater>()) {
+            yield return new WaitForSeconds(1.5f);
+            this._audioSource.PlayOneShot(BowShoot[UnityEngine.Random.Range(0, BowShoot.Length)], MySingleton.Instance.masterVolume);
+            EventManager.Instance.OnStartFishing();
+            // Fishing IK takes over the arms until FinishFishing hands them back.
+            this.fishingHelper.enabled = true;
+            this.attackHelper.enabled = false;
+        } else {
+            EventManager.Instance.SetTip("You cant`t go fishing here");
+            anim.SetFloat("Fishing", 0);
+            StartCoroutine(FishingDelay());
         }
 
         yield return null;
@@ -472,8 +470,10 @@ public class PlayerAttack : MonoBehaviour {
     }
 
     public void Attack(Ray ray) {
-        // Triggers are ignored and a 0.2 radius lets taps near an edge still hit.
+        // Triggers are ignored and a 0.2 radius lets taps near an edge still hit; the cast's hits
+        // come in no order, so they are sorted nearest first.
         RaycastHit[] hits = Physics.SphereCastAll(ray, 0.2f, attackRange, ~0, QueryTriggerInteraction.Ignore);
+        Array.Sort(hits, (a, b) => a.distance.CompareTo(b.distance));
 
         if (attack == null) {
             StartCoroutine(SetAction(hits));

@@ -131,8 +131,8 @@ public class PlayerController : MonoBehaviour
 	{
 		forwardSpeed = CnControls.CnInputManager.GetAxis("Vertical") * walkSpeed;
 		sideSpeed = CnControls.CnInputManager.GetAxis("Horizontal") * walkSpeed;
-		// Pitch builds up across frames, but yaw is recomputed each frame as a delta that is
-		// applied once in Update.
+		// Pitch builds up across frames, but yaw is recomputed each grounded frame as a delta that
+		// is applied once in Update.
 		verticalRotation -= CnControls.CnInputManager.GetAxis("MouseTouchY") * sensX *Time.deltaTime;
 		horizontalRotation = CnControls.CnInputManager.GetAxis("MouseTouchX") * sensX *Time.deltaTime;
 			
@@ -216,11 +216,12 @@ public class PlayerController : MonoBehaviour
 			}
 			GetInput();
 		} else {
+			// Input is not read in the air, so no turn is applied until landing.
+			horizontalRotation = 0;
 			if (AnimatorUsed)
-				move = Vector3.forward * forwardSpeed + Vector3.up * _moveDir.y;
-			// Gravity is added once per frame and is not scaled by deltaTime, so fall speed
-			// depends on frame rate.
-			_moveDir += Physics.gravity * _gravityMultiplier;
+				move = Vector3.forward * forwardSpeed;
+			// Gravity adds up per second while airborne; the vertical part is added once below.
+			_moveDir += Physics.gravity * _gravityMultiplier * Time.deltaTime;
 		}
 		// _previouslyGrounded is synced to the current state before the check below, so that
 		// landing check cannot see a difference.

@@ -182,8 +182,8 @@ public class PlayerStats : EnvironmentObject
 		yield return (null);
 		PlayerStart();
 		// This is an assignment, not a comparison: it stores whether the tutorial scene is loaded,
-		// and it starts the stats tick only outside the tutorial.
-		if (MySingleton.isTutorial = SceneManager.GetSceneByName("TutorialEvolve").isLoaded){}
+		// and it stops the stats tick that Awake started in the tutorial, and starts it outside.
+		if (MySingleton.isTutorial = SceneManager.GetSceneByName("TutorialEvolve").isLoaded){ StopStatsTick(); }
 		else StartStatsTick();
 
         // Adding 0 reloads the saved gold and sends it out to the listeners.

@@ -25,14 +25,14 @@ public class QuaternionTest : MonoBehaviour {
                 LookTo();
                 break;
             case QaternionMode.Quater:
-                // Quater mode also calls LookTo, so it behaves the same as LookTo.
-                LookTo();
+                Quater();
                 break;
             default:
                 break;
         }
     }
     void LookTo() {
+        if (!target) return;
         // Points the forward axis away from the target, because the direction is taken from the
         // target towards this object.
         transform.rotation = Quaternion.LookRotation(transform.position - target.position, Vector3.up);

@@ -36,7 +36,7 @@ public class SimpleFollow : MonoBehaviour {
         {
             startPosition = transform.position;
         }
-        if (deltaPosition == Vector3.zero)
+        if (deltaPosition == Vector3.zero && m_transform)
         {
             deltaPosition = startPosition - m_transform.position;
         }

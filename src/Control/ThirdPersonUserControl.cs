@@ -226,7 +226,7 @@ namespace Control
             }
 
             // Character yaw follows the camera yaw.
-            transform.rotation = Quaternion.Euler(0, m_CameraAxis.rotation.eulerAngles.y + _camH, 0);
+            transform.rotation = Quaternion.Euler(0, m_CameraAxis.rotation.eulerAngles.y, 0);
 
             if (isDebug)
             {

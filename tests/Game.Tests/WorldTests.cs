@@ -134,7 +134,7 @@ public class WorldTests
         Inventory(AllItems.WoodenPickaxe, "Equip");
         Hit(rock.transform.position + new Vector3(0, 0.4f, -0.5f), 2);
         Assert.Equal(88, rock.health);
-        Assert.Equal(WeaponType.Null, PlayerAttack.instance.weaponType);
+        Assert.Equal((WeaponType.Null, 0f), (PlayerAttack.instance.weaponType, PlayerAttack.instance.attackRange));
         Assert.False(EquipSystem.Instance.equipedItems.ContainsKey(EquipReference.Weapon));
         Assert.Equal(0, Count(AllItems.WoodenPickaxe));
 
@@ -145,6 +145,15 @@ public class WorldTests
         Hit(palm.position + new Vector3(0.25f, 1.6f, 0), 5);
         Assert.False(palm.gameObject.activeSelf);
         Assert.True(Count(AllItems.Tree) >= 3);
+
+        // Taken off mid-swing with its last wear left, the axe keeps it: the swing wears nothing more.
+        EquipSystem.Instance.equipedItemDurability = 2;
+        LookAt(tree.transform.position + new Vector3(0, 1.2f, -0.3f));
+        Tap(tree.transform.position + new Vector3(0, 1.2f, -0.3f));
+        Do("toggle Body on");
+        Do("click Equip/Weapon");
+        Run(1.5f);
+        Assert.Equal(2, InventoryDB.inventoryDB.GetRecord((int)AllItems.WoodenAxe).durability);
     }
 
     [Fact]
@@ -260,6 +269,13 @@ public class WorldTests
         Do("tap 640 360");
         Assert.Equal("You can't go fishing here", Text("Tip/Text"));
         Run(5);
+        // At the island's far end the cast finds nothing below: the cast ends, and after the delay fishing goes on.
+        Player.position = new Vector3(0, 0, -497);
+        WalkTo(0, -499);
+        Do("tap 640 360");
+        Assert.Equal(0, PlayerAttack.instance.anim.GetFloat("Fishing"));
+        Run(5);
+        Player.position = Vector3.zero;
 
         // At the shore, facing the sea: the cork flies, and after 3 to 9 s the pull panel shows.
         WalkTo(0, Scenes.shore - 2.5f);
@@ -520,8 +536,9 @@ public class WorldTests
         var camera = Kit.Obj("Camera", walker, new Vector3(0, 0.8f, 0));
         camera.tag = "MainCamera";
         camera.AddComponent<Camera>();
+        var land = new AudioClip();
         var first = Kit.Add<ModifyFirstPersonController>(walker, "walkSpeed", 5f, "jumpSpeed", 5f, "stickToGroundForce", 1f,
-            "_gravityMultiplier", 2f, "_stepInterval", 1f, "_footstepSounds", new[] { new AudioClip(), new AudioClip() });
+            "_gravityMultiplier", 2f, "_stepInterval", 1f, "_footstepSounds", new[] { new AudioClip(), new AudioClip() }, "_landSound", land);
         // The fly camera moves a metre a frame (thirty with Jump held); the walker walks at walkSpeed.
         Do("axis Vertical 1");
         Run(1);
@@ -541,6 +558,7 @@ public class WorldTests
         Do("axis MouseTouchY 1");
         Run(1);
         Assert.Equal(315, camera.transform.localEulerAngles.x, 1);
+        Assert.Same(land, walker.GetComponent<AudioSource>().clip);   // landed after the jump
 
         Play.Setup();
         Do("axis MouseTouchY 0");
@@ -549,11 +567,28 @@ public class WorldTests
         var player = Kit.Obj("Player");
         player.AddComponent<CharacterController>().center = new Vector3(0, 1, 0);
         Kit.Obj("Camera", player, new Vector3(0, 1.6f, 0)).AddComponent<Camera>().tag = "MainCamera";
-        Kit.Add<PlayerController>(player, "m_Animator", player.AddComponent<Animator>(), "AnimatorUsed", false, "walkSpeed", 3f);
+        player.AddComponent<Rigidbody>().isKinematic = true;
+        var controller = Kit.Add<PlayerController>(player, "m_Animator", player.AddComponent<Animator>(), "AnimatorUsed", false, "walkSpeed", 3f,
+            "jumpSpeed", 5f, "_gravityMultiplier", 1f);
         Do("axis Vertical 1");
         Run(1);
         Do("axis Vertical 0");
         Assert.Equal(3, player.transform.position.z, 0);
+        // Jumps, without and with the animator: a turn held at take-off stops in the air, and gravity per second
+        // lifts the player as high at any frame rate.
+        foreach (bool animator in new[] { false, true })
+        {
+            controller.AnimatorUsed = animator;
+            Run(0.5f);
+            Do("axis MouseTouchX 1");
+            Do("button Jump down");
+            Do("axis MouseTouchX 0");
+            Do("button Jump up");
+            float yaw = player.transform.eulerAngles.y, top = 0;
+            for (int i = 0; i < 100; i++) { Run(0.02f); top = Math.Max(top, player.transform.position.y); }
+            Assert.Equal(yaw, player.transform.eulerAngles.y, 1);
+            Assert.InRange(top, 1, 2);
+        }
     }
 
     [Fact]
