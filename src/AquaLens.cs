@@ -40,11 +40,16 @@ public class AquaLens : MonoBehaviour {
     private void OnEnable()
     {
         EventManager.Instance.dryLense += StartDrying;
+        // A drying that OnDisable stopped starts over.
+        if (dryEnum != null)
+            StartCoroutine(dryEnum = Dry());
     }
 
     private void OnDisable()
     {
         EventManager.Instance.dryLense -= StartDrying;
+        if (dryEnum != null)
+            StopCoroutine(dryEnum);
     }
 
     private void StartDrying()
@@ -86,9 +91,8 @@ public class AquaLens : MonoBehaviour {
     private int _sprayFrameIndex;
 
     private void NextFrame() {
-        if (_sprayFrameIndex >= sprayFrames.Length - 1) {
+        if (_sprayFrameIndex >= sprayFrames.Length) {
             _sprayFrameIndex = 0;
-            return;
         }
         airLensMaterial.SetTexture("_CutoutReferenceTexture", sprayFramesCutout[_sprayFrameIndex]);
         airLensMaterial.SetTexture("_Normal", sprayFrames[_sprayFrameIndex]);

@@ -36,11 +36,12 @@ public class EnviromentObject : MonoBehaviour, IEnviromentObject
     }
 
     /// <summary>
-    /// Pooled objects are re-enabled on reuse, so HP must be restored here.
+    /// Pooled objects are re-enabled on reuse, so HP and hittability must be restored here.
     /// </summary>
     public virtual void OnEnable()
     {
         HP = maxHp;
+        isHitAble = true;
     }
 
     public virtual float GetDamage(int damage, DamageType damageType, RaycastHit hit, Transform sender)

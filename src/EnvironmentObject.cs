@@ -13,11 +13,13 @@ public class EnvironmentObject : MonoBehaviour
     public bool isHitAble = true;
 
     /// <summary>
-    /// Pooled objects are re-enabled on reuse, so health is restored here.
+    /// Pooled objects are re-enabled on reuse, so health and hittability are restored here; an object
+    /// with maxHealth 0 stays unhittable.
     /// </summary>
     public virtual void OnEnable()
     {
         health = maxHealth;
+        isHitAble = health != 0;
     }
 
     /// <summary>

@@ -67,10 +67,11 @@ public class GameFire : InteractableBase, PlaceAble
                 yield return new WaitForSeconds(1f);
                 lifePoints -= 1;
 
-                // Despawn does not end this loop, so points can keep dropping below zero while the
-                // object stays active.
+                // A fire that burns out goes out before it is despawned, so the warmables in its
+                // trigger are told.
                 if (lifePoints <= 0)
                 {
+                    SetFire(false);
                     SmartPool.Instance.Despawn(gameObject);
                 }
 
@@ -150,7 +151,8 @@ public class GameFire : InteractableBase, PlaceAble
         if (warmableObject != null)
         {
             warmableObjects.Remove(collider.gameObject);
-            // Objects already removed are not told, so the one leaving keeps its last state.
+            // The one leaving is told it is no longer warmed; the rest learn the current state.
+            warmableObject.Warm(false);
             SetFire(fire);
         }
     }

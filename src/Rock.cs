@@ -49,15 +49,14 @@ public class Rock : EnviromentObject
         {
             damage /= 3;
         }
-        // At most one drop per hit, and a hit that drops is not added to the total. With
-        // dropPeriod 10, hits of 6 and 6 reach 12; the third hit drops and leaves 2.
+        // At most one drop per hit, checked before the hit is added to the total. With
+        // dropPeriod 10, hits of 6 and 6 reach 12; the third hit drops and leaves 8.
         if (summaryDMG > dropPeriod)
         {
             PeriodDrop(hit);
             summaryDMG -= dropPeriod;
         }
-        else
-            summaryDMG += damage;
+        summaryDMG += damage;
 
         if (isHitAble)
         {

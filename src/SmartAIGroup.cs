@@ -26,8 +26,8 @@ public class SmartAIGroup : MonoBehaviour {
         //Original position of the nest
         nestPosition = transform.position;
 
-        // Passes 2 as the cap, which hides the groupMaxMembers field inside SpawnAi.
-        SpawnAi(activeCreep, 2);
+        // The designer's cap, groupMaxMembers, bounds how many creatures spawn.
+        SpawnAi(activeCreep, groupMaxMembers);
     }
 
     void SpawnAi(GameObject prefab, int groupMaxMembers) {

@@ -68,8 +68,7 @@ public class Tree : Rock
             PeriodDrop(transform.position + transform.up * capsuleCollider.height, 1f);
             summaryDMG -= dropPeriod;
         }
-        else
-            summaryDMG += damage;
+        summaryDMG += damage;
 
         if (isHitAble)
         {

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 
 [ExecuteInEditMode()]
@@ -15,7 +16,8 @@ public class TreesToTerrain : MonoBehaviour {
 			// Cleared first so the parenting runs once for each tick of the box.
 			setParent = false;
 			foreach (Transform t in transform) {
-				foreach (Transform c in t) {
+				// A copy of the children, since reparenting takes each one out of t.
+				foreach (Transform c in t.Cast<Transform>().ToArray()) {
 					// Casts down from 100 units above each grandchild, so terrain up to that
 					// height above it is still found.
 					foreach (RaycastHit hit in Physics.RaycastAll(c.position + Vector3.up * 100, Vector3.down)) {

@@ -31,6 +31,7 @@ public class TriggerScript : MonoBehaviour
             { TriggerType.TutorialCrouch, crouch },
             { TriggerType.TutorialBucket, bucket },
             { TriggerType.TutorialRockFall, rockFall },
+            { TriggerType.CubeEnter, cubeEnter },
             { TriggerType.LionAgression, lionAgression }
         };
         if (_collider.GetComponent<PlayerStats>())

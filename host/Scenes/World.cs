@@ -32,7 +32,7 @@ public static partial class Scenes
 
         var nest = Kit.Obj("Nest", root, new Vector3(-20, 0, -10));
         nest.AddComponent<CreepSpawnSpot>();
-        Kit.Add<SmartAIGroup>(nest, "possibleCreeps", new[] { Creature("Boar", 60, 15), Creature("Wolf", 80, 20) });
+        Kit.Add<SmartAIGroup>(nest, "possibleCreeps", new[] { Creature("Boar", 60, 15), Creature("Wolf", 80, 20) }, "groupMaxMembers", 2);
 
         // A campfire with a little fuel left and a pot beside it (a kinematic body, so the fire's trigger meets it); the
         // pot's trigger is where the player can cook at it.

@@ -213,7 +213,7 @@ namespace AI {
 
         public void RandomizePoint(float sphereMulti) {
             NavMeshHit hit;
-            if (NavMesh.SamplePosition(transform.position + transform.forward * sphereMulti, out hit, sphereMulti, 0)) {
+            if (NavMesh.SamplePosition(transform.position + transform.forward * sphereMulti, out hit, sphereMulti, NavMesh.AllAreas)) {
                 randomPoint = hit.position;
             }
         }
@@ -287,6 +287,7 @@ namespace AI {
             if (checkSphere) {
                 if (state && Physics.CheckSphere(transform.position, attackDistance*1.3f, 11)) {
                     SetActiveCreep(false);
+                    return;
                 }
             }
             // Every call restores full health, idle state, hittability and the solid collider,

@@ -1,5 +1,5 @@
 // Stand-in for Unity 5.4's navigation (namespace UnityEngine): the agent walks straight to its
-// destination; every point counts as on the navigation mesh.
+// destination; every point counts as on the navigation mesh, in its one area (0, Walkable).
 namespace UnityEngine
 {
     public sealed class NavMeshAgent : Behaviour
@@ -41,11 +41,13 @@ namespace UnityEngine
 
     public sealed class NavMesh
     {
-        /// <summary>The point itself is on the mesh.</summary>
+        public const int AllAreas = -1;
+
+        /// <summary>The point itself is on the mesh; a mask without area 0 finds nothing.</summary>
         public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
         {
             hit = new NavMeshHit { position = sourcePosition };
-            return true;
+            return (areaMask & 1) != 0;
         }
     }
 }

@@ -41,7 +41,8 @@ namespace UnityEngine
             p.children.Remove(this);
             p.children.Insert(Mathf.Clamp(index, 0, p.children.Count), this);
         }
-        public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
+        /// <summary>By index, as Unity's: a child taken out meanwhile shifts the rest down one.</summary>
+        public IEnumerator GetEnumerator() { for (int i = 0; i < children.Count; i++) yield return children[i]; }
 
         public void SetParent(Transform parent) { SetParent(parent, true); }
         public void SetParent(Transform parent, bool worldPositionStays)

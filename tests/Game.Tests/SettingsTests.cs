@@ -187,6 +187,7 @@ public class SettingsTests
         var trees = Kit.Obj("Trees");
         var group = Kit.Obj("Group", trees);
         var palm = Kit.Obj("Palm", group, new Vector3(3, 0, 3));
+        var banana = Kit.Obj("Banana", group, new Vector3(-3, 0, -3));
         var offshore = Kit.Obj("Offshore", group, new Vector3(300, 0, 300));
         Kit.Add<TreesToTerrain>(trees, "setParent", true);
 
@@ -202,6 +203,7 @@ public class SettingsTests
         Kit.Add<DelayActivate>(delayed.gameObject, "delay", 1f, "beh", delayed);
         GameHost.Run(0.5f);
         Assert.Same(terrain.transform, palm.transform.parent);
+        Assert.Same(terrain.transform, banana.transform.parent);
         Assert.Same(group.transform, offshore.transform.parent);
         Assert.True(Vector3.Distance(new Vector3(0, 0, -1), look.transform.forward) < 0.001f);   // faces away from the target
         Assert.InRange(spin.transform.eulerAngles.y, 0f, 90f);

@@ -21,7 +21,10 @@ public class TutorialTests
         Play.Setup();
         var failures = new List<string>();
         Action<LogType, string> listen = (type, text) => { if (type == LogType.Exception) failures.Add(text); };
+        int cubeEntered = 0;
+        Action cube = () => cubeEntered++;
         Debug.onLog += listen;
+        TriggerScript.cubeEnter += cube;
         try
         {
             Play.Load("MainMenu", 0.1f);
@@ -46,8 +49,14 @@ public class TutorialTests
             // The cave: crouching at its mouth, then the cube, whose description must be closed.
             Do(8, "wait 1");
             Assert.Equal("It seems there is a cave ahead!", Tip());
+            // A cube-enter trigger before the cube raises its event.
+            var trigger = Kit.Obj("CubeEnter", null, new Vector3(0, 1, 38)).AddComponent<BoxCollider>();
+            trigger.size = new Vector3(60, 4, 2);
+            trigger.isTrigger = true;
+            Kit.Add<TriggerScript>(trigger.gameObject, "type", TriggerScript.TriggerType.CubeEnter);
             Do(0.2f, "axis Vertical 1", "wait 9", "axis Vertical 0");
             Assert.Equal("Take the cube.", Tip());
+            Assert.Equal(1, cubeEntered);
             Do(0, "click Use");
             Assert.Equal("Take the cube.", Tip());
             Do(1, "click ItemDescription/Close");
@@ -70,6 +79,7 @@ public class TutorialTests
         finally
         {
             Debug.onLog -= listen;
+            TriggerScript.cubeEnter -= cube;
             foreach (var axis in new[] { "Horizontal", "Vertical", "MouseTouchX", "MouseTouchY" }) CnInputManager.SetAxis(axis, 0);
         }
     }

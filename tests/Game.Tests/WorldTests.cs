@@ -184,6 +184,36 @@ public class WorldTests
     }
 
     [Fact]
+    public void CreaturesPatrolAheadOfTheirNestAndANestSpawnsUpToItsCap()
+    {
+        NewGame();
+        var nest = Find("Nest").transform.position;
+        var creatures = UnityEngine.Object.FindObjectsOfType<SmartAI>();
+        // A second nest, capped at one member, spawns one.
+        Kit.Add<SmartAIGroup>(Kit.Obj("Den", null, new Vector3(20, 0, -30)), "possibleCreeps", Find("Nest").GetComponent<SmartAIGroup>().possibleCreeps, "groupMaxMembers", 1);
+        Run(15);
+        Assert.Equal(creatures.Length + 1, UnityEngine.Object.FindObjectsOfType<SmartAI>().Length);
+        // Each walks on ahead (+z), not off to the world's origin.
+        Assert.All(creatures, c => Assert.InRange(c.transform.position.x, nest.x - 2, nest.x + 2));
+        Assert.All(creatures, c => Assert.True(c.transform.position.z > nest.z + 3));
+    }
+
+    [Fact]
+    public void WorldObjectsComeBackFromThePoolHittable()
+    {
+        GameHost.Setup();
+        var stone = Kit.Add<EnviromentObject>(Kit.Obj("Stone"));
+        var source = Kit.Add<EnvironmentObject>(Kit.Obj("Source"));
+        stone.GetDamage(50);
+        source.GetDamage(50);
+        stone.gameObject.SetActive(true);
+        source.gameObject.SetActive(true);
+        stone.GetDamage(10);
+        source.GetDamage(10);
+        Assert.Equal(new[] { 40, 40 }, new[] { stone.HP, source.health });
+    }
+
+    [Fact]
     public void BowDrawsAndSpendsAnArrowOnReleaseAndWithoutArrowsOnlyTips()
     {
         NewGame((AllItems.Bow, 1), (AllItems.MakeshiftWoodenArrows, 2));
@@ -388,6 +418,14 @@ public class WorldTests
         Run(10);
         Assert.InRange(PlayerStats.instance.warm_Level, PlayerStats.maxWarmLevel * 0.75f, PlayerStats.maxWarmLevel * 0.75f + 12);
         Assert.True(pot.temperature >= heat + 19);
+        // Carried out of the fire's reach, the pot cools; then it goes back beside it.
+        var at = pot.transform.position;
+        pot.transform.position = at + Vector3.right * 10;
+        Run(1);
+        heat = pot.temperature;
+        Run(2);
+        Assert.True(pot.temperature < heat);
+        pot.transform.position = at;
 
         // Use puts it out and lights it again; it burns its 60 points a second each and is gone.
         Do("click Use");
@@ -397,6 +435,10 @@ public class WorldTests
         Assert.True(fire.IsFire());
         Assert.False(Until(() => !fire.gameObject.activeSelf, 30));
         Assert.True(Until(() => !fire.gameObject.activeSelf, 30));
+        // Burnt out, it warms the pot no more.
+        heat = pot.temperature;
+        Run(2);
+        Assert.True(pot.temperature < heat);
     }
 
     [Fact]
@@ -417,6 +459,13 @@ public class WorldTests
         Assert.Null(Find("Oxygen"));
         Assert.False(PlayerAttack.instance.anim.GetBool("Swim"));
         Assert.True(lens.enabled);
+        Run(3);
+        Assert.False(lens.enabled);
+        // Turned off and on again while it dries, it still dries.
+        WalkTo(0, Scenes.shore + 12);
+        WalkTo(0, Scenes.shore + 6);
+        lens.gameObject.SetActive(false);
+        lens.gameObject.SetActive(true);
         Run(3);
         Assert.False(lens.enabled);
 
