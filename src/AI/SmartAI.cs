@@ -285,7 +285,7 @@ namespace AI {
         /// </summary>
         public void SetActiveCreep(bool state, bool checkSphere) {
             if (checkSphere) {
-                if (state && Physics.CheckSphere(transform.position, attackDistance*1.3f, 11)) {
+                if (state && Physics.CheckSphere(transform.position, attackDistance*1.3f, 1 << 11)) {
                     SetActiveCreep(false);
                     return;
                 }
