@@ -111,7 +111,7 @@ public class ContentManager : MonoBehaviour
             indicatior.SetMessage(name);
         };
 
-        localConfigPath = Application.streamingAssetsPath + "/" + "config";
+        localConfigPath = Application.persistentDataPath + "/" + "config";
         localManifestPath = Application.streamingAssetsPath + "/" + "localManifest";
 
         DontDestroyOnLoad(gameObject);
@@ -267,7 +267,7 @@ public class ContentManager : MonoBehaviour
     public void SaveConfig(Config config, string path)
     {
         string textConfig = JsonUtility.ToJson(config);
-        Base.SaveFile(textConfig.Select(c => (byte)c).ToArray(), path, Base.SaveMode.Rewrite);
+        Base.SaveFile(System.Text.Encoding.UTF8.GetBytes(textConfig), path, Base.SaveMode.Rewrite);
     }
 
     public Config LoadLocalConfig(string path)
@@ -278,7 +278,7 @@ public class ContentManager : MonoBehaviour
             return null;
         }
 
-        var binaryConfig = File.ReadAllBytes(Application.streamingAssetsPath + "/config");
+        var binaryConfig = File.ReadAllBytes(path);
 
         if(binaryConfig.Length == 0)
             return null;
@@ -306,10 +306,12 @@ public class ContentManager : MonoBehaviour
         if (www.error != null)
         {
             Debug.LogError("LoadingBundle error" + www.error);
+            www.Dispose();
+            yield break;
         }
 
         string textMap = www.text;
-        Base.SaveFile(textMap.Select(c => (byte)c).ToArray(), savePath + dataName, Base.SaveMode.Rewrite);
+        Base.SaveFile(System.Text.Encoding.UTF8.GetBytes(textMap), savePath + dataName, Base.SaveMode.Rewrite);
 
         www.Dispose();
     }
@@ -367,6 +369,7 @@ public class ContentManager : MonoBehaviour
              SetError(readCache.error);
              
              Debug.LogWarning(" InitializeManifest Error " + readCache.error);
+             readCache.Dispose();
              yield break;
          }
 

@@ -58,7 +58,9 @@ public class Effect2DMoveIcon : MonoBehaviour {
 	/// Reuses an existing ButtonDynamic on go or adds one; duration is fixed at 3 seconds.
 	/// </summary>
 	public void Init(GameObject go, Vector2 ViewportPosition, RectTransform destination, float scaleStart, float scaleFinish){
-		var butDyn = go.GetComponent<ButtonDynamic>() ?? go.AddComponent<ButtonDynamic>();
+		var butDyn = go.GetComponent<ButtonDynamic>();
+		if (butDyn == null)
+			butDyn = go.AddComponent<ButtonDynamic>();
 		butDyn.Init(go, ViewportPosition, destination, speedButton, canvas, 3, scaleStart, scaleFinish);
 	}
 }

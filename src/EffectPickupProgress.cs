@@ -59,12 +59,12 @@ public class EffectPickupProgress : MonoBehaviour {
 			yield return null;
 		}
 		pickupIndicator.gameObject.SetActive(false);
-		// The callback runs before _inProgress is cleared, so a call to Init from inside it still
-		// stops this coroutine.
+		// Cleared before the callback runs, so a pickup that the callback starts with Init keeps
+		// its own flag and handle.
+		_inProgress = false;
+		pickup = null;
 		if (_args.Callback != null) {
 			_args.Callback ();
 		}
-		_inProgress = false;
-		pickup = null;
 	}
 }

@@ -79,6 +79,9 @@ public class InteractionController : MonoBehaviour
 		var dbItem = obj.GetComponentInParent<GameItems.DB_Core>();
         // A reused copy may still carry a count stacked onto it last time.
         dbItem.items[0].count = prefab.GetComponentInParent<GameItems.DB_Core>().items[0].count;
+        // An item that can be tapped waits for its tap and stays out of the batch.
+        if (dbItem.canInteract)
+            return;
         // Compares only the first entry's id; dbItem is read here before the null check further
         // down, so the prefab must carry DB_Core.
         var existItem = itemsToAdd.FirstOrDefault(x => x.items != null && x.items[0].id == dbItem.items[0].id);

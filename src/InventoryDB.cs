@@ -209,7 +209,10 @@ public class InventoryDB : MonoBehaviour
     	private void OnDestroy()
 	{
 
-		// Only the inventory store is closed here.
+		// The craft and cook stores that Awake opened are closed here, and the inventory store.
+		craftDB.Close ();
+		cookDB.Close ();
+		new_craftDB.Close ();
 		if(inventoryDB != null)
 			inventoryDB.Close ();
 

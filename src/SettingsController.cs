@@ -60,13 +60,19 @@ using UnityEngine;
                 return false;
             }
             FileStream stream = new FileStream(fullPath, FileMode.Open);
-            XmlReaderSettings readerSettings = new XmlReaderSettings();
-            readerSettings.XmlResolver = null;
-            XmlReader reader = XmlReader.Create(stream, readerSettings);
+            try
+            {
+                XmlReaderSettings readerSettings = new XmlReaderSettings();
+                readerSettings.XmlResolver = null;
+                XmlReader reader = XmlReader.Create(stream, readerSettings);
 
-            SettingsSerializable serializedSettings = (SettingsSerializable)formatter.Deserialize(reader);
-            SettingsController.Instance.SetupSettings(serializedSettings);
-            stream.Close();
+                SettingsSerializable serializedSettings = (SettingsSerializable)formatter.Deserialize(reader);
+                SettingsController.Instance.SetupSettings(serializedSettings);
+            }
+            finally
+            {
+                stream.Close();
+            }
             return true;
         }
     }

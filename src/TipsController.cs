@@ -88,5 +88,6 @@ using GameEvents;
             }
             background.enabled = state;
             border.enabled = state;
+            tipText.color = state ? Color.white : Color.clear;
         }
     }

@@ -46,6 +46,7 @@ namespace GameItems
 				int filter = 0;
 				public static string workbanckKey = "WORKBENCH";
 				int craftingID;
+				int craftingMultiplier;
 				public static event System.Action<int> setInfo;
 				IEnumerator crafting;
 
@@ -207,6 +208,7 @@ namespace GameItems
 								foreach (var ingridient in InventoryDB.craftDB.GetTableData(((AllItems)id).ToString())) {
 										InventoryDB.inventoryDB.RemoveItem (DB_Core.NameToId (ingridient.GetName ()), ingridient.count * multiplier);
 								}
+								craftingMultiplier = multiplier;
 
 								// craftTime comes from the last SetInfo, not from id, so this
 								// overload relies on SetInfo having been called for the same item.
@@ -237,8 +239,8 @@ namespace GameItems
 
 						SetCraft (true);
 						// Item 22 yields 10 per unit and every other item yields 1, scaled by the
-						// multiplier field, not by the multiplier argument.
-						InventoryDB.inventoryDB.AddItem (id, (id != 22 ? 1 : 10) * multiplier);
+						// multiplier the craft was charged for.
+						InventoryDB.inventoryDB.AddItem (id, (id != 22 ? 1 : 10) * craftingMultiplier);
 						// SetInfo runs while crafting is still set, so it only fires the event;
 						// the field is cleared one frame later.
 						SetInfo (id);
@@ -252,9 +254,9 @@ namespace GameItems
 						StopCoroutine (crafting);
 						crafting = null;
 						foreach (var ingridient in InventoryDB.craftDB.GetTableData(((AllItems)craftingID).ToString())) {
-								// Refunds use the current multiplier, so they match what CraftItem
-								// took only if the multiplier has not changed since.
-								InventoryDB.inventoryDB.AddItem (DB_Core.NameToId (ingridient.GetName ()), ingridient.count * multiplier);
+								// Refunds use the multiplier the craft was charged for, so they
+								// match what CraftItem took.
+								InventoryDB.inventoryDB.AddItem (DB_Core.NameToId (ingridient.GetName ()), ingridient.count * craftingMultiplier);
 						}
 				}
 
@@ -280,7 +282,7 @@ namespace GameItems
 						StopCoroutine (crafting);
 						crafting = null;
 						SetCraft (true);
-						InventoryDB.inventoryDB.AddItem (craftingID, (craftingID != 22 ? 1 : 10) * multiplier);
+						InventoryDB.inventoryDB.AddItem (craftingID, (craftingID != 22 ? 1 : 10) * craftingMultiplier);
 				}
 
 
@@ -288,8 +290,8 @@ namespace GameItems
 				{
 						ErrorDialog.Instance.SetError (ErrorDialog.ErrorType.CraftSkip, delegate {
 					
-								// Needs more than 5 gold, although 5 is the amount charged.
-								if (PlayerStats.instance.goldValue > 5) {
+								// Needs the 5 gold that are charged.
+								if (PlayerStats.instance.goldValue >= 5) {
 
 										EventManager.Instance.AddGold (-5);
 										Skip ();

@@ -115,9 +115,9 @@ namespace GameItems
 
 				void Start ()
 				{
-						// Re-reads drops from the object name only when the pickup already has
-						// more than one item.
-						if (isPickupAble && items.Length > 1) {
+						// Reads drops from the object name only when the pickup has no
+						// items of its own.
+						if (isPickupAble && items.Length < 1) {
 								Init (isPickupAble);
 						}
 				}

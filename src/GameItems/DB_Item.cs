@@ -115,9 +115,9 @@ namespace GameItems
             RootMotion.Singleton<EffectController>.instance.CreateEffect(Effect2DType.MoveIcon, data);
         }
 
-        void SetPickupAble(bool state = true)
+        void SetPickupAble()
         {
-            isPickupAble = state;
+            isPickupAble = true;
         }
     }
 }

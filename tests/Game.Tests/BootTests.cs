@@ -24,7 +24,21 @@ public class BootTests
         Assert.Equal(1, PlayerPrefs.GetInt("version"));
         Assert.True(File.Exists(Application.persistentDataPath + "/globalMap.xml"));
         Assert.Contains("<Name>Rock</Name>", File.ReadAllText(Application.persistentDataPath + "/ItemSources"));
+        Assert.True(File.Exists(Application.persistentDataPath + "/config"));
         Assert.Contains("MainMenu", Engine.LoadedScenes);
+    }
+
+    [Fact]
+    public void AMapThatFailsToDownloadKeepsTheSavedOne()
+    {
+        Play.Setup();
+        string server = Directory.CreateTempSubdirectory("server").FullName, bundles = Path.Combine(server, "AssetBundles18");
+        Directory.CreateDirectory(bundles);
+        foreach (var f in Directory.GetFiles(Path.Combine(Play.Root, "stubs/content-server/AssetBundles18")).Where(f => !f.EndsWith("globalMap.xml")))
+            File.Copy(f, Path.Combine(bundles, Path.GetFileName(f)));
+        File.WriteAllText(Application.persistentDataPath + "/globalMap.xml", "<GlobalMap />");
+        using (Play.ContentServer(server)) Boot();
+        Assert.Equal("<GlobalMap />", File.ReadAllText(Application.persistentDataPath + "/globalMap.xml"));
     }
 
     [Fact]

@@ -130,6 +130,22 @@ public class ItemsTests
         GameHost.Run(1.2f);
         Assert.Equal(3, Count(AllItems.Stone));
         Assert.Equal(0, Count(AllItems.Meat));
+
+        // A pickup started when another ends is stopped by the next one, whose item is then used once.
+        var progress = Object.FindObjectOfType<EffectPickupProgress>();
+        int used = 0;
+        progress.Init(new PuckupProgressArgs { Time = 0.1f, Callback = () => progress.Init(new PuckupProgressArgs { Time = 1 }) });
+        GameHost.Run(0.5f);
+        progress.Init(new PuckupProgressArgs { Time = 1, Callback = () => used++ });
+        GameHost.Run(2);
+        Assert.Equal(1, used);
+
+        // A pickup keeps the items it is given; one given none takes its source's drops by its name.
+        var given = Kit.Add<DB_Core>(new GameObject("Rock"), "isPickupAble", true, "pickupTime", 1f, "items", new[] { new Item { id = 1 }, new Item { id = 2 } });
+        var empty = Kit.Add<DB_Core>(new GameObject("Rock"), "isPickupAble", true, "items", new Item[0]);
+        GameHost.Run(0.1f);
+        Assert.Equal((2, 1f), (given.items.Length, given.pickupTime));
+        Assert.Equal((int)AllItems.Stone, empty.items[0].id);
     }
 
     [Fact]
@@ -147,6 +163,12 @@ public class ItemsTests
             Assert.Equal(4 * round, Count(AllItems.Stone));
             Assert.Equal("4", Slots("Log").Last().countText.text);
         }
+
+        // A drop that can be tapped waits for its tap; the stone beside it is picked up by itself.
+        InteractionController.instance.SpawnPickupable(GameHost.Find("Banana"), Vector3.one, Quaternion.identity);
+        InteractionController.instance.SpawnPickupable(stone, Vector3.one, Quaternion.identity);
+        GameHost.Run(2.5f);
+        Assert.Equal((10, 0), (Count(AllItems.Stone), Count(AllItems.Banana)));
     }
 
     [Fact]
@@ -168,27 +190,30 @@ public class ItemsTests
         GameHost.Command("click CraftItem");
         Assert.Equal(2, Count(AllItems.Stone));
         Assert.True(Shown("Progress/CancelCraft"));
+        // A multiplier changed during a craft changes neither its yield nor its refund.
+        GameHost.Command("click Less");
         GameHost.Run(9.5f);
         Assert.Equal(0, Count(AllItems.Fishhook));
         GameHost.Run(0.5f);
         Assert.Equal(2, Count(AllItems.Fishhook));
 
         GameHost.Command("click CraftItem");
+        GameHost.Command("click More");
         GameHost.Command("click CancelCraft");
         Assert.Equal(2, Count(AllItems.Stone));
         Assert.False(Shown("CraftTab/Progress"));
 
-        // Skip for gold: 5 gold, only with more than 5.
-        GameEvents.EventManager.Instance.AddGold(5);
+        // Skip for gold: 5 gold, refused with less.
+        GameEvents.EventManager.Instance.AddGold(4);
         GameHost.Command("click CraftItem");
         GameHost.Command("click Skip");
         GameHost.Command("click Confirm");
         Assert.Equal("Not enough gold.", Text("ErrorDialog/Message"));
         GameHost.Command("click ErrorDialog/Cancel");
-        GameEvents.EventManager.Instance.AddGold(7);
+        GameEvents.EventManager.Instance.AddGold(1);
         GameHost.Command("click Skip");
         GameHost.Command("click Confirm");
-        Assert.Equal(7, PlayerStats.instance.goldValue);
+        Assert.Equal(0, PlayerStats.instance.goldValue);
         Assert.Equal(4, Count(AllItems.Fishhook));
     }
 

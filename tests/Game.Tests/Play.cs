@@ -43,7 +43,7 @@ static class Play
         GameHost.Run(seconds);
     }
 
-    static readonly string Root = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../.."));
+    public static readonly string Root = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../.."));
 
     /// <summary>The scenes loaded from now on, in order.</summary>
     public static List<string> RecordLoads()
@@ -60,10 +60,10 @@ static class Play
         GameHost.Run(seconds);
     }
 
-    /// <summary>Runs the content server stand-in (python's static file server) on the test port.</summary>
-    public static IDisposable ContentServer()
+    /// <summary>Runs the content server stand-in (python's static file server) on the test port, serving dir or stubs/content-server.</summary>
+    public static IDisposable ContentServer(string dir = null)
     {
-        string dir = Path.Combine(Root, "stubs/content-server");
+        dir = dir ?? Path.Combine(Root, "stubs/content-server");
         var p = System.Diagnostics.Process.Start("python3", $"-m http.server {ServerPort} --bind 127.0.0.1 --directory {dir}");
         for (int i = 0; i < 50; i++)
         {

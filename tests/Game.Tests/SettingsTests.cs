@@ -243,5 +243,12 @@ public class SettingsTests
         slots.SetActiveAll(false);   // null entries, and a null array, are skipped
         ((GameObject[])null).SetActiveAll(true);
         Assert.False(slots[0].activeSelf || slots[2].activeSelf);
+
+        // A destroyed Portable is made again when asked for, until the app quits.
+        UnityEngine.Object.Destroy(KeptTool.Instance.gameObject);
+        GameHost.Run(0.02f);
+        Assert.NotNull(KeptTool.Instance);
     }
 }
+
+sealed class KeptTool : GALMEZA.Patterns.Portable<KeptTool> { }

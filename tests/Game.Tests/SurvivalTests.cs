@@ -88,6 +88,8 @@ public class SurvivalTests : IDisposable
         GameHost.Run(5);
         Assert.InRange(health - Player.health_Level, 4, 6);
         Assert.Equal("I'm so hungry", Text("Tip/Text"));
+        TipsController.instance.SetActive(false);
+        Assert.Equal(0, GameHost.Find("Tip/Text").GetComponent<Text>().color.a);
         Assert.Equal(Player.health_Level / PlayerStats.maxHealth, Fill("Health"), 2);
         Assert.False(Shown("GameCanvas/Heal"));
         Player.health_Level = 121;

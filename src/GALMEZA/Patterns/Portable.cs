@@ -32,7 +32,7 @@ namespace GALMEZA.Patterns {
         #region common singelton part
 
         /// <summary>
-        /// Was the instance destroyed?
+        /// Is the application quitting?
         /// If yes no more instance exist
         /// </summary>
         private static bool applicationIsQuitting;
@@ -73,13 +73,12 @@ namespace GALMEZA.Patterns {
         }
 
         /// <summary>
-        /// If destroyed nulify _instance and
-        /// set applicationIsQuitting true to prevent
-        /// new instance creation on Instance getting
+        /// If destroyed nulify _instance, so
+        /// Instance finds or creates a new one
+        /// until the application quits
         /// </summary>
         protected virtual void OnDestroy() {
             _instance = null;
-            applicationIsQuitting = true;
         }
 
         /// <summary>
