@@ -45,8 +45,11 @@ public class BootTests
     public void WithoutTheServerTheLocalConfigIsUsed()
     {
         Play.Setup();
+        // The config that the last online start saved in the data folder.
+        File.Copy(Path.Combine(Play.Root, "stubs/content-server/AssetBundles18/ContentManagerConfig.txt"), Application.persistentDataPath + "/config");
         Boot();
         Assert.Equal("Offline mode", Title());
+        Assert.NotEqual("Config loading failed!", GameHost.Find("Download/Message").GetComponent<UnityEngine.UI.Text>().text);
         Assert.Contains("MainMenu", Engine.LoadedScenes);
     }
 
