@@ -279,6 +279,9 @@ namespace GameItems
 
 				public void Skip ()
 				{
+						// A craft that has already ended (a late video reward) has nothing to skip.
+						if (crafting == null)
+								return;
 						StopCoroutine (crafting);
 						crafting = null;
 						SetCraft (true);
@@ -290,6 +293,11 @@ namespace GameItems
 				{
 						ErrorDialog.Instance.SetError (ErrorDialog.ErrorType.CraftSkip, delegate {
 					
+								// A craft that ended while the dialog was open is not charged for.
+								if (crafting == null) {
+										ErrorDialog.Instance.SetActive (false);
+										return;
+								}
 								// Needs the 5 gold that are charged.
 								if (PlayerStats.instance.goldValue >= 5) {
 

@@ -215,6 +215,14 @@ public class ItemsTests
         GameHost.Command("click Confirm");
         Assert.Equal(0, PlayerStats.instance.goldValue);
         Assert.Equal(4, Count(AllItems.Fishhook));
+        // Confirmed after the craft has ended, the skip takes no gold and gives nothing more.
+        Give(AllItems.Stone, 2);
+        GameEvents.EventManager.Instance.AddGold(5);
+        GameHost.Command("click CraftItem");
+        GameHost.Command("click Skip");
+        GameHost.Run(10.5f);
+        GameHost.Command("click Confirm");
+        Assert.Equal((5, 6), (PlayerStats.instance.goldValue, Count(AllItems.Fishhook)));
     }
 
     [Fact]
