@@ -239,11 +239,11 @@ namespace Fishing
             public int fishMass;
             [Header("Скорость рыбы:")]
             public float fishSpeed;
-            public FishType(string v1, int v2, float v3)
+            public FishType(string fishName, int fishMass, float fishSpeed)
             {
-                this.fishName = v1;
-                this.fishMass = v2;
-                this.fishSpeed = v3;
+                this.fishName = fishName;
+                this.fishMass = fishMass;
+                this.fishSpeed = fishSpeed;
             }
         }
         IEnumerator Flying()
