@@ -331,19 +331,19 @@ namespace Fishing
             if (chanseToLoseHook > Random.Range(0.0f, 1.0f))
             {
                 ErrorDialog.Instance.SetError(ErrorDialog.ErrorType.HookLosed, ErrorDialog.ActionType.onlyCansel);
-                InventoryDB.inventoryDB.RemoveItem(16, 1);
-                ItemsLogManager.instance.AddLog(16, 0);
+                InventoryDB.inventoryDB.RemoveItem((int)GameItems.AllItems.Fishhook, 1);
+                ItemsLogManager.instance.AddLog((int)GameItems.AllItems.Fishhook, 0);
             }
             StartCoroutine(PlayerAttack.instance.FishingDelay());
             return true;
         }
-        private bool EndOfFishingGood(int fishNum)
+        private bool EndOfFishingGood(int fishMass)
         {
             GameEvents.EventManager.Instance.OnFinishFishing(true);
 
             // Adds item 11 in an amount equal to the fish mass, not a fish index.
-            InventoryDB.inventoryDB.AddItem(11, fishNum);
-            ItemsLogManager.instance.AddLog(11, fishNum);
+            InventoryDB.inventoryDB.AddItem((int)GameItems.AllItems.Raw_Fish_OLD, fishMass);
+            ItemsLogManager.instance.AddLog((int)GameItems.AllItems.Raw_Fish_OLD, fishMass);
             StartCoroutine(PlayerAttack.instance.FishingDelay());
             return true;
         }
