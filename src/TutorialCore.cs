@@ -432,7 +432,7 @@ public class TutorialCore : MonoBehaviour
     {
         InterfaceController.Instance._playerControls.touchPad.SetActive(false);
         // Equips the item from save slot 1 so the player holds something before the fight.
-        EquipSystem.Instance.EquipItemFromSave(1);
+        EquipSystem.Instance.EquipItemFromSave((int)GameItems.AllItems.WoodenAxe);
         Camera.main.transform.parent.LookAt(lionScr.transform);
         GameCanvas.SetActive(false);
         if (targetsForCam_0.Length > 0)
