@@ -143,20 +143,20 @@ public class PlayerStats : EnvironmentObject
 		if (eat_Level <= 0)
 		{
 			EventManager.Instance.SetTip(_eatMsgs[0]);
-			GetDamage((int)1);
+			GetDamage(1);
 		}
 
 		if (water_Level <= 0)
 		{
 			EventManager.Instance.SetTip(_waterMsgs[0]);
-			GetDamage((int)1);
+			GetDamage(1);
 		}
 
 		if (warm_Level <= 0)
 		{
 			warm_Level = 0;
 			EventManager.Instance.SetTip(_coldMsgs[0]);
-			GetDamage((int)1);
+			GetDamage(1);
 		}
 
 		UpdateBars();
