@@ -163,7 +163,7 @@ using UnityEngine;
 
         if (!m_IsSwim)
         {
-		    newLeg = runCycle < 0.5f ? 0 : 1;
+		    newLeg = runCycle < k_Half ? 0 : 1;
             if(newLeg!= oldLeg && Time.time>last)
 		    {
                 last = Time.time + delay;
