@@ -114,8 +114,8 @@ public class ArrowScript : MonoBehaviour {
             {
                 trailRenderer.enabled = false;
                 Invoke("Despawn", 5);
-                var ID = DataService.GetItemData(AllItems.MakeshiftWoodenArrows).damageScores;
-                eo.GetDamage(ID != 0?ID:6, DamageType.Animal, PlayerStats.instance.transform);
+                var damage = DataService.GetItemData(AllItems.MakeshiftWoodenArrows).damageScores;
+                eo.GetDamage(damage != 0?damage:6, DamageType.Animal, PlayerStats.instance.transform);
                 if (Interface_TargetInfo.instance != null)
                 {
                     Interface_TargetInfo.instance.SetInto(eo.GetHpPersents(), eo.objectType.ToString());
