@@ -148,10 +148,9 @@ public class ModifyFirstPersonController : MonoBehaviour
 			sideSpeed = CnInputManager.GetAxis("Horizontal") * walkSpeed;
 			// The move is built in local axes, then rotated by the body's yaw and scaled by
 			// deltaTime to give this frame's displacement.
-			Vector3 newd = Vector3.right * sideSpeed + Vector3.up * _moveDir.y + Vector3.forward * forwardSpeed;
-			Rigidbody rb = GetComponent<Rigidbody>();
-			newd = transform.rotation * newd * Time.deltaTime;
-			_characterController.Move(newd);
+			Vector3 move = Vector3.right * sideSpeed + Vector3.up * _moveDir.y + Vector3.forward * forwardSpeed;
+			move = transform.rotation * move * Time.deltaTime;
+			_characterController.Move(move);
 			// The step cycle always uses walkSpeed, so a different run speed has no effect on
 			// footstep timing.
 			ProgressStepCycle(walkSpeed);
