@@ -158,11 +158,11 @@ public class PlayerController : MonoBehaviour
 		else {
 			// The ray starts 0.1 above the model so that it does not begin inside the ground
 			// surface.
-			Ray box=new Ray(m_Animator.transform.position+Vector3.up*0.1f, Vector3.down);
-			my_isGrounded = Physics.SphereCast(box, 0.3f, rayToGroundLenght);
+			Ray groundRay=new Ray(m_Animator.transform.position+Vector3.up*0.1f, Vector3.down);
+			my_isGrounded = Physics.SphereCast(groundRay, 0.3f, rayToGroundLenght);
 			// This raycast overwrites the sphere cast result, so only the raycast decides
 			// grounding here.
-			my_isGrounded = Physics.Raycast(box, rayToGroundLenght);
+			my_isGrounded = Physics.Raycast(groundRay, rayToGroundLenght);
 			Debug.DrawLine(m_Animator.transform.position + Vector3.up*0.1f, transform.position+Vector3.down*rayToGroundLenght);
 		}
 	}
