@@ -66,7 +66,7 @@ namespace Control
         private bool isAim = false;
         private string targetsList;
         private bool canControl = true;
-        private int i;
+        private int targetIndex;
         private float changeTime;
         public GameBoat m_Boat;
 
@@ -205,13 +205,13 @@ namespace Control
                 // A hard flick on the camera axis switches target at most once per second.
                 if (Mathf.Abs(dir) > 0.9f && Time.time - changeTime > 1f)
                 {
-                    i += (int)Mathf.Sign(dir);
+                    targetIndex += (int)Mathf.Sign(dir);
                     changeTime = Time.time;
                 }
                 // With 3 targets, flicking right from 2 gives 3, clamped back to 2. The list is
                 // never empty here, because aim was cleared above.
-                i = Mathf.Clamp(i, 0, targets.Count - 1);
-                Quaternion look = Quaternion.LookRotation(targets[i].position - transform.position);
+                targetIndex = Mathf.Clamp(targetIndex, 0, targets.Count - 1);
+                Quaternion look = Quaternion.LookRotation(targets[targetIndex].position - transform.position);
                 // Factor fixedDeltaTime*10, for example 0.02*10 = 0.2 of the way per step.
                 m_CameraAxis.rotation = Quaternion.Lerp(m_CameraAxis.rotation, look, Time.fixedDeltaTime * aimSpeed);
                 Vector3 camEul = m_CameraAxis.eulerAngles;
