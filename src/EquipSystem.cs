@@ -67,17 +67,17 @@ public class EquipSystem : MonoBehaviour
 		nearestDrop.Add (item);
 	}
 	
-	public void UnequipItem(ItemData equipReference)
+	public void UnequipItem(ItemData item)
 	{
 		foreach (var eItem in equipedItems) {
-			if (eItem.Key != equipReference.equip)
+			if (eItem.Key != item.equip)
 				continue;
 
 			
 			// Removing during foreach is allowed here only because the loop breaks right after.
 			equipedItems.Remove(eItem.Key);
 			
-			if (equipReference.CompareItemType(ItemTypes.Weapon))
+			if (item.CompareItemType(ItemTypes.Weapon))
 				unEquipWeapon(); else
 			{
 				Debug.Log("UnequipItem" + eItem.Value);
