@@ -63,7 +63,7 @@ public class ContentManager : MonoBehaviour
 	};
 
 
-    static string sourceURL = "http://" + (Environment.GetEnvironmentVariable("CONTENT_SERVER") ?? serversURL[0]) + "/AssetBundles" + 18 + "/";
+    static string sourceURL = "http://" + (Environment.GetEnvironmentVariable("CONTENT_SERVER") ?? serversURL[0]) + "/AssetBundles" + MySingleton.bundleVersion + "/";
     int currentVersion;
 
     [SerializeField]
