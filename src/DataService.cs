@@ -189,8 +189,7 @@ public class DataService {
             System.IO.File.WriteAllBytes(filepath, loadDB.bytes);
             Debug.Log("Database written");
         }
-        var dbpath =  filepath;
-        return dbpath;
+        return filepath;
     }
 
     /// <summary>
@@ -281,17 +280,17 @@ public class DataService {
         _connection.Delete (item);
     }
 
-	public static ItemData GetItemData(AllItems temp) {
+	public static ItemData GetItemData(AllItems key) {
 
 		// This is a linear scan over the whole catalogue. Every key found here returns the shared
 		// ItemData instance, so changes made by a caller change the catalogue for everyone.
 		foreach (var item in bet) {
-			if (item.Key == temp) {
+			if (item.Key == key) {
 				return item.Value;
 			}
 		}
 		// A missing key logs an error and returns null, so callers must check for null.
-		Debug.LogError ("[bet] Dont contains: " + temp.ToString ());
+		Debug.LogError ("[bet] Dont contains: " + key.ToString ());
 		return null;
     }
 
