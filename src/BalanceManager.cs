@@ -93,13 +93,12 @@ public static class BalanceManager  {
         }
 
         public static implicit operator Item(Drops drops) {
-            var item = new Item {
+            return new Item {
                 name = drops.Item,
                 count = drops.Cnt,
                 id = GameItems.DB_Core.NameToId(drops.Item),
                 rate = drops.Percent
             };
-            return item;
         }
     }
 
@@ -132,9 +131,9 @@ public static class BalanceManager  {
             if (_sourceBalance != null)
                 return _sourceBalance;
 
-            var tmp = XmlSerial.ReadXml<List<Resource>>(Application.persistentDataPath + "/ItemSources");
-            if (tmp.Count > 0) {
-                _sourceBalance = tmp;
+            var loadedBalance = XmlSerial.ReadXml<List<Resource>>(Application.persistentDataPath + "/ItemSources");
+            if (loadedBalance.Count > 0) {
+                _sourceBalance = loadedBalance;
             }
             else {
                 Debug.LogWarning("ItemSources not found");
