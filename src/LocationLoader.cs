@@ -28,10 +28,10 @@ public class LocationLoader : MonoBehaviour
         }
     }
 
-    public void LoadScene(string str)
+    public void LoadScene(string sceneName)
     {
         // Additive loading keeps the current scene loaded alongside the location.
-        Application.LoadLevelAdditive(str);
+        Application.LoadLevelAdditive(sceneName);
     }
     
     private void SetSettingsLow()
