@@ -251,7 +251,7 @@ public class InventoryDB : MonoBehaviour
                 inventoryDB.RemoveItem(DB_Core.NameToId(_rec.GetName()), _rec.count);//Удалить этот объект из инвенторя
             }
             // Item 22 is added as 10 units per cook; every other result adds 1.
-            inventoryDB.AddItem(resulID, (resulID == 22 ? 10 : 1)); //Добавить новый объект в инвентарь 
+            inventoryDB.AddItem(resulID, (resulID == (int)AllItems.MakeshiftWoodenArrows ? 10 : 1)); //Добавить новый объект в инвентарь 
         }
         else
         {

@@ -240,7 +240,7 @@ namespace GameItems
 						SetCraft (true);
 						// Item 22 yields 10 per unit and every other item yields 1, scaled by the
 						// multiplier the craft was charged for.
-						InventoryDB.inventoryDB.AddItem (id, (id != 22 ? 1 : 10) * craftingMultiplier);
+						InventoryDB.inventoryDB.AddItem (id, (id != (int)AllItems.MakeshiftWoodenArrows ? 1 : 10) * craftingMultiplier);
 						// SetInfo runs while crafting is still set, so it only fires the event;
 						// the field is cleared one frame later.
 						SetInfo (id);
@@ -270,7 +270,7 @@ namespace GameItems
 										foreach (var ingridient in InventoryDB.craftDB.GetTableData(((AllItems)lastSlotID).ToString())) {
 												InventoryDB.inventoryDB.RemoveItem (DB_Core.NameToId (ingridient.GetName ()), ingridient.count * (i - 1));
 										}
-										InventoryDB.inventoryDB.AddItem (lastSlotID, (lastSlotID != 22 ? 1 : 10) * i);
+										InventoryDB.inventoryDB.AddItem (lastSlotID, (lastSlotID != (int)AllItems.MakeshiftWoodenArrows ? 1 : 10) * i);
 										break;
 								}
 
@@ -285,7 +285,7 @@ namespace GameItems
 						StopCoroutine (crafting);
 						crafting = null;
 						SetCraft (true);
-						InventoryDB.inventoryDB.AddItem (craftingID, (craftingID != 22 ? 1 : 10) * craftingMultiplier);
+						InventoryDB.inventoryDB.AddItem (craftingID, (craftingID != (int)AllItems.MakeshiftWoodenArrows ? 1 : 10) * craftingMultiplier);
 				}
 
 
