@@ -112,7 +112,7 @@ public class InventoryDB : MonoBehaviour
 	
         
         // Old slots are despawned first so a refresh never shows duplicate slots.
-        RemovingSlots(((Component)parent).gameObject);
+        RemovingSlots(parent.gameObject);
 
 		foreach (var record in dts.GetTableData(tableName)) {	
             

@@ -127,7 +127,7 @@ namespace GameItems
 				{
 						List<ItemDataDB> list = new List<ItemDataDB> ();
 						if (itemType != null) {
-								list.AddRange (from ItemTypes t in itemType select new ItemDataDB () {
+								list.AddRange (from t in itemType select new ItemDataDB () {
 					
 										id = id,	
 										_typeItem = ((AllItems)id).ToString (),
