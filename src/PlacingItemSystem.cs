@@ -62,13 +62,12 @@ public class PlacingItemSystem : MonoBehaviour {
         rootPlaceItem = null;
         deltaMatrix = Vector2.zero;
         foreach (RaycastHit hit in Physics.RaycastAll(Camera.main.transform.position, Camera.main.transform.forward, MaxLegth)) {
-            GameItems.PlaceItem hitCombinableItem;
-            GameItems.PlaceItem hitItem = hitCombinableItem = hit.collider.GetComponent<GameItems.PlaceItem>();
+            GameItems.PlaceItem hitItem = hit.collider.GetComponent<GameItems.PlaceItem>();
 
-            if (!hitCombinableItem) {
-                hitItem = hitCombinableItem = hit.collider.GetComponentInParent<GameItems.PlaceItem>();
+            if (!hitItem) {
+                hitItem = hit.collider.GetComponentInParent<GameItems.PlaceItem>();
 
-                if (!hitCombinableItem) {
+                if (!hitItem) {
                     continue;
                 }
             }
