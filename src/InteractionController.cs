@@ -75,8 +75,8 @@ public class InteractionController : MonoBehaviour
 
     public void SpawnPickupable(GameObject prefab, Vector3 position, Quaternion rot)
     {
-        var obj = SmartPool.Instance.Spawn(prefab, position, rot);
-		var dbItem = obj.GetComponentInParent<GameItems.DB_Core>();
+        var spawned = SmartPool.Instance.Spawn(prefab, position, rot);
+		var dbItem = spawned.GetComponentInParent<GameItems.DB_Core>();
         // A reused copy may still carry a count stacked onto it last time.
         dbItem.items[0].count = prefab.GetComponentInParent<GameItems.DB_Core>().items[0].count;
         // An item that can be tapped waits for its tap and stays out of the batch.
