@@ -56,16 +56,16 @@ public class EnviromentObject : MonoBehaviour, IEnviromentObject
         Debug.Log(objectType.ToString() + " got " + damage.ToString() + " dmg    ");
         
         if (!isHitAble)
-            return (float)HP/(float)maxHp;
+            return (float)HP/maxHp;
         HP -= damage;
         if (HP > 0)
-            return (float)HP / (float)maxHp;
+            return (float)HP / maxHp;
         
         // Cleared before Destroy so no further hit can call it again. The returned ratio can be
         // negative: HP -10 of 50 gives -0.2.
         isHitAble = false;
         Destroy();
-        return (float)HP / (float)maxHp;
+        return (float)HP / maxHp;
     }
     
     public virtual float GetDamage(int damage, DamageType damageType, Transform sender)
@@ -78,27 +78,27 @@ public class EnviromentObject : MonoBehaviour, IEnviromentObject
             damage /= 2;
         }
         if (!isHitAble)
-            return (float)HP / (float)maxHp;
+            return (float)HP / maxHp;
         HP -= damage;
         if (HP > 0)
-            return (float)HP / (float)maxHp;
+            return (float)HP / maxHp;
         
         isHitAble = false;
         Destroy();
-        return (float)HP / (float)maxHp;
+        return (float)HP / maxHp;
     }
 
     public virtual float GetDamage(int damage)
     {
         if (!isHitAble)
-            return (float)HP / (float)maxHp;
+            return (float)HP / maxHp;
         HP -= damage;
         if (HP > 0)
-            return (float)HP / (float)maxHp;
+            return (float)HP / maxHp;
 
         isHitAble = false;
         Destroy();
-        return (float)HP / (float)maxHp;
+        return (float)HP / maxHp;
     }
 
     /// <summary>

@@ -78,7 +78,7 @@ public class Tree : Rock
                 Destroy();
             }
         }
-        return (float)HP / (float)maxHp;
+        return (float)HP / maxHp;
         
     }
 
