@@ -22,7 +22,7 @@ public class DisableShadows : MonoBehaviour {
 			
 			// GetComponentsInChildren includes this object's own renderer and skips inactive
 			// children.
-			Renderer[] rs = (Renderer[])gameObject.GetComponentsInChildren<Renderer>();
+			Renderer[] rs = gameObject.GetComponentsInChildren<Renderer>();
 			foreach(Renderer r in rs) {
 				r.shadowCastingMode = ShadowCastingMode.Off;
 				r.receiveShadows = false;
@@ -34,7 +34,7 @@ public class DisableShadows : MonoBehaviour {
 		if (enableShadows) {
 			enableShadows = false;
 			
-			Renderer[] rs = (Renderer[])gameObject.GetComponentsInChildren<Renderer>();
+			Renderer[] rs = gameObject.GetComponentsInChildren<Renderer>();
 			foreach(Renderer r in rs) {
 				r.shadowCastingMode =  ShadowCastingMode.On;
 				r.receiveShadows = true;
