@@ -133,9 +133,9 @@ public class GameWater : MonoBehaviour
 		
 				// Ticks every 0.3 s for 25 s, so about 84 updates; the fill falls from about 0.99
 				// towards 0, then the game is over.
-				for (float FPS = .3f, i = 0; i < secondsToDeath; i += FPS) {
-						yield return new WaitForSeconds (FPS);
-						oxygenFill.fillAmount = (float)(secondsToDeath - i) / (float)secondsToDeath;
+				for (float tick = .3f, i = 0; i < secondsToDeath; i += tick) {
+						yield return new WaitForSeconds (tick);
+						oxygenFill.fillAmount = (secondsToDeath - i) / secondsToDeath;
 				}
 				SaveController.instance.GameOver (true);
 		}
