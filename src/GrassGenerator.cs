@@ -49,18 +49,18 @@ public class GrassGenerator: MonoBehaviour
                     // and 10.
                     if (hit.point.y < range.y && hit.point.y > range.x)
                     {
-                        var obj = SmartPool.Instance.Spawn(prefabs[Random.Range(0, prefabs.Length)], hit.point, Quaternion.identity);
+                        var plant = SmartPool.Instance.Spawn(prefabs[Random.Range(0, prefabs.Length)], hit.point, Quaternion.identity);
 
                         // Tilts the plant halfway between the slope normal and world up, e.g. a
                         // 90° slope leans it 45°.
-                        obj.transform.up = Vector3.Normalize(hit.normal + Vector3.up);
-                        obj.transform.rotation *= Quaternion.Euler(0f, Random.Range(0, 360), 0f);
+                        plant.transform.up = Vector3.Normalize(hit.normal + Vector3.up);
+                        plant.transform.rotation *= Quaternion.Euler(0f, Random.Range(0, 360), 0f);
 
                         if (SetParent)
                         {
-                            obj.transform.SetParent(hit.transform);
+                            plant.transform.SetParent(hit.transform);
                         }
-                        else obj.transform.SetParent(go.transform);
+                        else plant.transform.SetParent(go.transform);
                     }
                 }
             }
