@@ -217,9 +217,9 @@ using Kursach;
 		{
 			// The name is trimmed to the part before the first space or '('; e.g. "Rock (2)"
 			// becomes "Rock".
-			var buf = name.Split(' ')[0];
-			buf = buf.Split('(')[0];
-			SourceName = buf;
+			var baseName = name.Split(' ')[0];
+			baseName = baseName.Split('(')[0];
+			SourceName = baseName;
 			SetValues(BalanceManager.GetItemRes(SourceName));
 			
 			isHitAble = health == 0 ? false : true;
