@@ -18,7 +18,7 @@ public class SerifController : MonoBehaviour
             case GameItems.DamageType.Animal:
                 break;
             case GameItems.DamageType.Tree:
-                serif = (GameObject)SmartPool.Instance.Spawn(Resources.Load("Serif") as GameObject, hit.point, Quaternion.identity);
+                serif = SmartPool.Instance.Spawn(Resources.Load("Serif") as GameObject, hit.point, Quaternion.identity);
                 break;
             case GameItems.DamageType.Rock:
                 break;
