@@ -98,8 +98,8 @@ public class AdvertiseService : MonoBehaviour, IRewardedVideoAdListener {
             return;
 
         Appodeal.show(Appodeal.INTERSTITIAL | Appodeal.SKIPPABLE_VIDEO);
-        Appodeal.show(1);
-        Appodeal.show(1);
+        Appodeal.show(Appodeal.INTERSTITIAL);
+        Appodeal.show(Appodeal.INTERSTITIAL);
     }
 
     /// <summary>
