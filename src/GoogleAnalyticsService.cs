@@ -23,8 +23,8 @@ public class GoogleAnalyticsService
 		Manager.Client.SendEventHit ( category, action, label, 300, false);
 	}
 
-    public void SendEvent(string category, string action, string label, int p3)
+    public void SendEvent(string category, string action, string label, int value)
     {
-        Manager.Client.SendEventHit(category, action, label, p3, false);
+        Manager.Client.SendEventHit(category, action, label, value, false);
     }
 }
