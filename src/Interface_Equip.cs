@@ -35,7 +35,7 @@ public class Interface_Equip : MonoBehaviour
     private void SetActive(EquipReference equip, int id)
     {
         // Matches by equip reference; a reference with no slot is silently skipped.
-        EquipSlot slot = slots.FirstOrDefault(obj => obj.equip == equip);
+        EquipSlot slot = slots.FirstOrDefault(eqSlot => eqSlot.equip == equip);
 
         if (slot != null)
         {
