@@ -431,7 +431,7 @@ public class TutorialCore : MonoBehaviour
     private IEnumerator TeachMeAttackLion()
     {
         InterfaceController.Instance._playerControls.touchPad.SetActive(false);
-        // Equips the item from save slot 1 so the player holds something before the fight.
+        // Equips item 1, the wooden axe, so the player holds something before the fight.
         EquipSystem.Instance.EquipItemFromSave((int)GameItems.AllItems.WoodenAxe);
         Camera.main.transform.parent.LookAt(lionScr.transform);
         GameCanvas.SetActive(false);
